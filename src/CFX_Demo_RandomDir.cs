@@ -1,0 +1,19 @@
+using UnityEngine;
+
+///////////////////////////////////////////////
+//
+//CFX_Demo_RandomDir.cs
+//
+// Randomizes the initial orientation of a particle effect
+//
+///////////////////////////////////////////////
+public class CFX_Demo_RandomDir : MonoBehaviour {
+	public Vector3 min = new Vector3(0,0,0);
+	public Vector3 max = new Vector3(0,360,0);
+	
+	void  Awake ()
+	{
+		// Each axis is drawn independently; the defaults vary only the Y angle, between 0 and 360.
+		transform.eulerAngles = new Vector3(Random.Range(min.x,max.x), Random.Range(min.y,max.y),Random.Range(min.z,max.z));
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Middle is 0 and is the default.
+/// </summary>
+public enum Position
+{
+  Middle,
+  Bottom,
+  Bottom02
+};

@@ -1,0 +1,9 @@
+/// <summary>
+/// Sleeping is 0, so prizes start asleep.
+/// </summary>
+[System.Serializable]
+public enum PrizeState
+{
+  Sleeping,
+  Moving,
+};

@@ -1,0 +1,9 @@
+namespace Vuforia
+{
+	/// <summary>
+	/// Manages the behaviour of the background video mesh in Unity.
+	/// </summary>
+	public class BackgroundPlaneBehaviour : BackgroundPlaneAbstractBehaviour
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class nitro : MonoBehaviour
+{
+		public Transform[] parts;
+}
