@@ -145,8 +145,8 @@ public class ControlUI : MonoBehaviour {
 				textF.text = "Masculino";
 			}
 		}
-		else if(!masc){
-			masc = true;
+		else if(masc){
+			masc = false;
 			mAvatar.SetActive(false);
 			fAvatar.SetActive(true);
 			allCloth = fCloth.Length;
@@ -156,7 +156,7 @@ public class ControlUI : MonoBehaviour {
 			textF.text = "Femenino";
 		}
 		else{
-			masc = false;
+			masc = true;
 			mAvatar.SetActive(true);
 			fAvatar.SetActive(false);
 			allCloth = mCloth.Length;

@@ -45,7 +45,7 @@ public class Package : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider Col){
 		if (Col.tag == "PlayCol") {
-			controlGameUI.CGUI.points += pointsC;
+			UIControl.UIC.points += pointsC;
 			WrapperSound();
 			weapUpgController.WUC.TakedPack();
 		}

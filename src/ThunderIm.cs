@@ -43,7 +43,7 @@ public class ThunderIm : MonoBehaviour {
 	/// car uncontrollable or burnt.
 	/// </summary>
 	IEnumerator AIShock(Collider Col){
-		controlGameUI.CGUI.WrapperElectrifyEffect();
+		UIControl.UIC.WrapperElectrifyEffect();
 
 		Car_Controller ccAI = Col.GetComponent<colliderController> ().CC;
 		ccAI.GetComponentInChildren<CarAIController> ().WrapperSoundHit();
@@ -70,7 +70,7 @@ public class ThunderIm : MonoBehaviour {
 
 
 	IEnumerator Shock(){
-		controlGameUI.CGUI.WrapperElectrifyEffect();
+		UIControl.UIC.WrapperElectrifyEffect();
 
 		// The car stays flagged as damaged for the whole 4 s, not only for the 2 s it is
 		// uncontrollable.

@@ -63,6 +63,7 @@ public class UIControl : MonoBehaviour {
 
   public bool CarRunTime;
   public Image fade;
+  public Image electrify;
   public AudioSource endSound;
 
   public Sprite[] Medals = new Sprite[0];
@@ -104,7 +105,7 @@ public class UIControl : MonoBehaviour {
     yield return new WaitForSeconds(1f);
 
     // Camera movement --------------
-    cam.GetComponent<cam>().enabled = false;
+    cam.GetComponent<CarCam>().enabled = false;
 
     // Create temp transform
     auxCam = new GameObject("TempCam").transform;
@@ -117,7 +118,7 @@ public class UIControl : MonoBehaviour {
     Vector3 finalPos = cam.localPosition;
     cam.localPosition -= cam.right*7;
 
-    Transform point = cam.GetComponent<cam>().carObj.transform;
+    Transform point = cam.GetComponent<CarCam>().carObj.transform;
     StartCoroutine(RotateObject(point.position, Vector3.up, 200f, 0f));
 
     StartCoroutine(SmoothFade(1f, 0f, 1f, fade));
@@ -136,7 +137,7 @@ public class UIControl : MonoBehaviour {
     fade.gameObject.SetActive(false);
 
     cam.parent = null;
-    cam.GetComponent<cam>().enabled = true;
+    cam.GetComponent<CarCam>().enabled = true;
 
     StartCoroutine(Countdown());
 
@@ -305,13 +306,24 @@ public class UIControl : MonoBehaviour {
 	IEnumerator FaceAvatar () {
 			yield return new WaitForEndOfFrame();
 			int size = Screen.width/14;
-			string path = System.IO.Path.Combine(Application.persistentDataPath.ToString(), "SavedScreen.png"); 
+			string path = System.IO.Path.Combine(Application.persistentDataPath.ToString(), "AvatarFace.png"); 
 			byte[] bytesRead = File.ReadAllBytes(path);
 			Texture2D myTexture = new Texture2D(size, size);
 				myTexture.LoadImage( bytesRead );
 				yield return new WaitForEndOfFrame();
 				Pic.GetComponent<Image>().sprite = Sprite.Create(myTexture, new Rect(0,0,size, size), new Vector2(0f, 0f) );
 
+	}
+
+	public void WrapperElectrifyEffect () {
+		StartCoroutine(ElectrifyEffect());
+	}
+
+	IEnumerator ElectrifyEffect () {
+		electrify.gameObject.SetActive(true);
+		StartCoroutine(SmoothFade(1f, 0f, 2f, electrify));
+		yield return new WaitForSeconds(2f);
+		electrify.gameObject.SetActive(false);
 	}
 
 	public void AddPoints (int p) {

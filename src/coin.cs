@@ -49,7 +49,7 @@ public class coin : MonoBehaviour {
     {
         if (Col.tag == "PlayCol")
         {
-            controlGameUI.CGUI.points += pointsC;
+            UIControl.UIC.points += pointsC;
             WrapperSound();
         }
         else if (Col.tag == "OppCol") {

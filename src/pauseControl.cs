@@ -29,9 +29,9 @@ public class pauseControl : MonoBehaviour {
 	}
 
 	void Start () {
-		if(PlayerPrefs.HasKey("GameMode")) {
+		if(PlayerPrefs.HasKey("ControlMode")) {
 			
-			if(PlayerPrefs.GetString("GameMode") == "Giro") {
+			if(PlayerPrefs.GetString("ControlMode") == "Giro") {
 				GMode = "Giro";
 				gyroBtn.alpha = 1;
 				joyBtn.alpha = 0.5f;
@@ -40,7 +40,7 @@ public class pauseControl : MonoBehaviour {
 				joyBtn.GetComponent<RectTransform>().localScale = new Vector3(0.75f,0.75f,0.75f);
 			}
 			
-			else if(PlayerPrefs.GetString("GameMode") == "Joystick") {
+			else if(PlayerPrefs.GetString("ControlMode") == "Joystick") {
 				GMode = "Joystick";
 				gyroBtn.alpha = 0.5f;
 				joyBtn.alpha = 1;
@@ -55,11 +55,11 @@ public class pauseControl : MonoBehaviour {
 
 				gyroBtn.GetComponent<RectTransform>().localScale = new Vector3(-1,1,1);
 				joyBtn.GetComponent<RectTransform>().localScale = new Vector3(0.75f,0.75f,0.75f);
-				PlayerPrefs.SetString("GameMode", "Giro");
+				PlayerPrefs.SetString("ControlMode", "Giro");
 			}
 		}
 		else {
-			PlayerPrefs.SetString("GameMode", "Giro");
+			PlayerPrefs.SetString("ControlMode", "Giro");
 			GMode = "Giro";
 			gyroBtn.alpha = 1;
 			joyBtn.alpha = 0.5f;
@@ -146,7 +146,7 @@ public class pauseControl : MonoBehaviour {
 	public void ChanceGameMode(string m) {
 		if(m == "Joystick" && GMode != "Joystick") {
 			GMode = "Joystick";
-			PlayerPrefs.SetString("GameMode", "Joystick");
+			PlayerPrefs.SetString("ControlMode", "Joystick");
 			gyroBtn.alpha = 0.5f;
 			joyBtn.alpha = 1;
 			
@@ -155,7 +155,7 @@ public class pauseControl : MonoBehaviour {
 		}
 		else if(m == "Giro" && GMode != "Giro") {
 			GMode = "Giro";
-			PlayerPrefs.SetString("GameMode", "Giro");
+			PlayerPrefs.SetString("ControlMode", "Giro");
 			gyroBtn.alpha = 1;
 			joyBtn.alpha = 0.5f;
 			

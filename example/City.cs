@@ -1,0 +1,4 @@
+static partial class Program
+{
+    static void RunCity() { System.Console.WriteLine("city: not yet"); }
+}

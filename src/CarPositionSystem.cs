@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Collections;
+
+public class CarPositionSystem : MonoBehaviour {
+	public CarAIController[] CAC = new CarAIController[0];
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The city scene: its stop lights (stopLights[i] on stopLightObjects[i]) start at red and go to
+/// their next phase when a phase's duration has run out.
+/// </summary>
+public class SceneController : MonoBehaviour
+{
+	public Transform[] stopLightObjects = new Transform[0];
+	public StopLights[] stopLights = new StopLights[0];
+
+	public void start()
+	{
+		for (int vi = 0; vi < stopLights.Length; vi++) {
+			stopLights[vi].init(stopLightObjects[vi]);
+			stopLights[vi].setPhaseNext();
+		}
+	}
+
+	public void updateFrame()
+	{
+		foreach (StopLights sl in stopLights) {
+			sl.duration -= Time.deltaTime;
+			if (sl.duration <= 0.0f) {
+				sl.setPhaseNext();
+			}
+		}
+	}
+}

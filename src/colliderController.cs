@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public class colliderController : MonoBehaviour {
+	public Car_Controller CC;
+	public Statistics S;
+}

@@ -1,0 +1,7 @@
+// Plain stand-in of the Facebook sign-in SDK (Facebook.Unity): only the types the scripts name.
+namespace Facebook.Unity
+{
+  public class AccessToken
+  {
+  }
+}
