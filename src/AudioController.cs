@@ -8,7 +8,7 @@ using System.Collections;
 public class AudioController : MonoBehaviour
 {
 	public static AudioController instance;
-	public AudioClip[] clips;
+	public AudioClip[] clips = new AudioClip[0];
 
 	public void start()
 	{

@@ -13,7 +13,7 @@ public class BulletRoad : MonoBehaviour {
 	public CarAIController Target;
 	public CarControllerPlayer Target2;
 	public int startb;
-	public float speed = 40;
+	const float speed = 40;
 	Transform path;
 	int node;
 

@@ -9,7 +9,7 @@ public class BulletRoadB : MonoBehaviour {
 	public GameObject AuxGO;
 	public int startb;
 	public Statistics S;
-	public float speed = 30;
+	const float speed = 30;
 	Transform path;
 	int node;
 

@@ -21,19 +21,69 @@ public class CarControllerPlayer : MonoBehaviour {
 	public setSelectedCar wings;
 	public Transform PB, PD, BoP, HP, OP, SP, armBowlPos, armMiscPos, ICube;
 
+	Statistics S;
+	bool onAir;
+	float airStart;
+
+	void Awake(){
+		CCP = this;
+		if (!C_C)
+			C_C = GetComponentInParent<Car_Controller> ();
+	}
+
+	void Start(){
+		S = C_C.GetComponentInChildren<Statistics> ();
+	}
+
+	// The player's twin of CarAIController.Update: place and node from the statistics, the driver leaning with the steer.
+	void Update(){
+		if (S) {
+			poscar = S.rank;
+			ind = S.currentNodeNumber;
+		}
+		float h = C_C.steerInput;
+		if (Driver) {
+			Driver.SetBool ("Der", h >= 0.1f);
+			Driver.SetBool ("Izq", h <= -0.1f);
+		}
+		// After a jump (OnAir): no ground below 3 s later (the time in a spiral not counted), back on the last passed node.
+		if (onAir) {
+			if (isInSpiral)
+				airStart = Time.time;
+			if (Time.time - airStart >= 3) {
+				onAir = false;
+				if (!Physics.Raycast (transform.position, -Vector3.up, 5))
+					RaceManager.instance.RespawnRacer (C_C.transform, S.lastPassedNode, 0.0f);
+			}
+		}
+	}
+
 	public void WrapperSoundHit(){
+		controlAudio.CA.WrapperPlaySoundAvatar (1, 0, transform);
 	}
 
 	public void WrapperSoundJump(){
+		controlAudio.CA.WrapperPlaySoundAvatar (2, 0, transform);
 	}
 
 	public void WrapperDriverJump(){
+		StartCoroutine (DriverJump ());
 	}
 
+	IEnumerator DriverJump(){
+		Driver.SetBool ("Jump", true);
+		yield return new WaitForSeconds (0.1f);
+		Driver.SetBool ("Jump", false);
+	}
+
+	// The car takes off from a jump (JumpCollider): its air time counts from now.
 	public void OnAir(){
+		onAir = true;
+		airStart = Time.time;
 	}
 
 	public void WrapperWaitReset(){
+		RaceManager.instance.RespawnRacer (C_C.transform, S.lastPassedNode, 0.0f);
 	}
 
 	// Weapons: the player's twins of CarAIController's, aimed at the opponents in CC by poscar. Arms holds the
@@ -47,10 +97,6 @@ public class CarControllerPlayer : MonoBehaviour {
 		return C_C.GetComponentInChildren<colliderController> ().GetComponent<Collider> ();
 	}
 
-	Statistics Stats(){
-		return C_C.GetComponentInChildren<colliderController> ().S;
-	}
-
 	// The bullet runs along the road to the leader; the leader's own bullet only runs ahead.
 	public void shootbullet(){
 		if (!bulletAux)
@@ -58,8 +104,8 @@ public class CarControllerPlayer : MonoBehaviour {
 		BulletRoad road = Arms [0].GetComponent<BulletRoad> ();
 		road.AuxGO = bulletAux;
 		road.offset = 3;
-		road.S = Stats ();
-		road.startb = Stats ().currentNodeNumber;
+		road.S = S;
+		road.startb = S.currentNodeNumber;
 		road.Target = null;
 		road.Target2 = null;
 		for (int i = 0; i < CC.Length; i++) {
@@ -96,8 +142,8 @@ public class CarControllerPlayer : MonoBehaviour {
 		go.GetComponentInChildren<Ball> ().C_C = C_C;
 		BulletRoadB road = go.GetComponent<BulletRoadB> ();
 		road.AuxGO = ballAux;
-		road.startb = Stats ().currentNodeNumber;
-		road.S = Stats ();
+		road.startb = S.currentNodeNumber;
+		road.S = S;
 		go.SetActive (true);
 		StartCoroutine (WaitDestroyB (go));
 	}
@@ -158,21 +204,21 @@ public class CarControllerPlayer : MonoBehaviour {
 	public void RayG(){
 		IceCube ice = ICube.GetComponent<IceCube> ();
 		ice.C_C = C_C;
-		ice.S = Stats ();
+		ice.S = S;
 		ice.RayRg (true);
 	}
 
 	public void Frozen(){
 		IceCube ice = ICube.GetComponent<IceCube> ();
 		ice.C_C = C_C;
-		ice.S = Stats ();
+		ice.S = S;
 		ice.Frozen (true);
 	}
 
 	// The slingshot is left at the last node passed, facing back, for the cars behind.
 	public void SetSlingShot(){
 		var sling = (GameObject)Instantiate (slingShot, transform.position, transform.rotation);
-		sling.transform.position = Stats ().lastPassedNode.position;
+		sling.transform.position = S.lastPassedNode.position;
 		sling.transform.forward = -C_C.transform.forward;
 	}
 }

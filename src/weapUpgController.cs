@@ -78,7 +78,6 @@ public class weapUpgController : MonoBehaviour {
                     PlayerPrefs.SetString("SelectedUpgrade" + (i - 1), "No");
                     PlayerPrefs.SetString("UpgradeTime" + (i - 1), DateTime.Now.ToString());
 
-                    selectedInd.Add(0);
                     setSelectedCar.SSC.flyo = true;
                     selectedUpgradesN.Add(i);
 
@@ -90,7 +89,6 @@ public class weapUpgController : MonoBehaviour {
                     PlayerPrefs.SetString("SelectedUpgrade" + (i - 1), "No");
                     PlayerPrefs.SetString("UpgradeTime" + (i - 1), DateTime.Now.ToString());
 
-                    selectedInd.Add(0);
                     setSelectedCar.SSC.SetUpgrade(2, CarControllerPlayer.CCP);
                     selectedUpgradesN.Add(i);
 
@@ -103,7 +101,6 @@ public class weapUpgController : MonoBehaviour {
                     PlayerPrefs.SetString("SelectedUpgrade" + (i - 1), "No");
                     PlayerPrefs.SetString("UpgradeTime" + (i - 1), DateTime.Now.ToString());
 
-                    selectedInd.Add(0);
                     setSelectedCar.SSC.SetUpgrade(3, CarControllerPlayer.CCP);
 
                 }
@@ -130,7 +127,6 @@ public class weapUpgController : MonoBehaviour {
                     PlayerPrefs.SetString("SelectedUpgrade" + (i - 1), "No");
                     PlayerPrefs.SetString("UpgradeTime" + (i - 1), DateTime.Now.ToString());
 
-                    selectedInd.Add(0);
                     setSelectedCar.SSC.SetUpgrade(6, CarControllerPlayer.CCP);
                     selectedUpgradesN.Add(i);
 
@@ -142,7 +138,6 @@ public class weapUpgController : MonoBehaviour {
                     PlayerPrefs.SetString("SelectedUpgrade" + (i - 1), "No");
                     PlayerPrefs.SetString("UpgradeTime" + (i - 1), DateTime.Now.ToString());
 
-                    selectedInd.Add(0);
                     setSelectedCar.SSC.SetUpgrade(7, CarControllerPlayer.CCP);
                     selectedUpgradesN.Add(i);
                 }
@@ -168,7 +163,6 @@ public class weapUpgController : MonoBehaviour {
                     PlayerPrefs.SetString("SelectedUpgrade" + (i - 1), "No");
                     PlayerPrefs.SetString("UpgradeTime" + (i - 1), DateTime.Now.ToString());
 
-                    selectedInd.Add(0);
                     setSelectedCar.SSC.SetUpgrade(10, CarControllerPlayer.CCP);
                     selectedUpgradesN.Add(i);
                 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static particleController.effectType;
 
 /// <summary>The effects and scene scripts, each run through the host.</summary>
 public class ScriptsTests : SceneTest
@@ -15,7 +16,7 @@ public class ScriptsTests : SceneTest
         var ps = fx.GetComponent<ParticleSystem>();
         var move = fx.GetComponent<CFX_Demo_Translate>();
         fx.GetComponent<CFX_AutoStopLoopedEffect>().effectDuration = 1f;
-        fx.SetActive(false); fx.SetActive(true);                    // the duration set in the inspector counts from the enable
+        fx.SetActive(false); fx.SetActive(true); // the duration set in the inspector counts from the enable
         ps.Play();
         Host.Run(0.9f);
         Assert.True(ps.isPlaying && move.enabled);
@@ -23,7 +24,7 @@ public class ScriptsTests : SceneTest
         Assert.False(ps.isPlaying || move.enabled);
         ps.Play(); move.enabled = true;
         Host.Run(2f);
-        Assert.True(ps.isPlaying && move.enabled);                  // once per enable
+        Assert.True(ps.isPlaying && move.enabled); // once per enable
         fx.SetActive(false); fx.SetActive(true);
         Host.Run(1.1f);
         Assert.False(ps.isPlaying);
@@ -32,14 +33,12 @@ public class ScriptsTests : SceneTest
     [Fact]
     public void AutoStopLoopedEffectNeverStopsWithNoDuration()
     {
-        var fx = new GameObject("Fx");
-        fx.SetActive(false);
-        var ps = fx.AddComponent<ParticleSystem>();
-        fx.AddComponent<CFX_AutoStopLoopedEffect>().effectDuration = 0;
-        fx.SetActive(true);
-        ps.Play();
+        var fx = Make("Fx", null, typeof(ParticleSystem), typeof(CFX_AutoStopLoopedEffect));
+        fx.GetComponent<CFX_AutoStopLoopedEffect>().effectDuration = 0;
+        fx.SetActive(false); fx.SetActive(true);
+        fx.GetComponent<ParticleSystem>().Play();
         Host.Run(5f);
-        Assert.True(ps.isPlaying);
+        Assert.True(fx.GetComponent<ParticleSystem>().isPlaying);
     }
 
     [Fact]
@@ -51,7 +50,7 @@ public class ScriptsTests : SceneTest
             go.SetActive(false);
             var r = go.AddComponent<CFX_Demo_RandomDir>();
             r.min = new Vector3(10, 20, 30); r.max = new Vector3(20, 40, 60);
-            go.SetActive(true);                                     // Awake
+            go.SetActive(true); // Awake
             return go.transform.eulerAngles;
         }).ToList();
         Assert.All(angles, a => Assert.True(a.x >= 9.99f && a.x <= 20.01f && a.y >= 19.99f && a.y <= 40.01f && a.z >= 29.99f && a.z <= 60.01f, a.ToString()));
@@ -65,7 +64,7 @@ public class ScriptsTests : SceneTest
         cam.rotationCenter = new GameObject("Center").transform;
         cam.rotationCenter.position = new Vector3(0, 0, 5);
         cam.transform.position = new Vector3(10, 2, 5);
-        Host.Run(1f);                                               // 30 degrees around world up
+        Host.Run(1f); // 30 degrees around world up
         Near(new Vector3(10 * Mathf.Cos(30 * Mathf.Deg2Rad), 2, 5 - 10 * Mathf.Sin(30 * Mathf.Deg2Rad)), cam.transform.position);
         Assert.Equal(30f, cam.transform.eulerAngles.y, 2);
         CFX_Demo_RotateCamera.rotating = false;
@@ -85,7 +84,7 @@ public class ScriptsTests : SceneTest
         t.rotation = Vector3.up; t.axis = Vector3.forward; t.speed = 6;
         Host.Run(1f);
         var e = t.transform.localEulerAngles;
-        Assert.Equal(0f, e.x, 3); Assert.Equal(0f, e.z, 3);         // only the Y angle is randomised
+        Assert.Equal(0f, e.x, 3); Assert.Equal(0f, e.z, 3); // only the Y angle is randomised
         Near(t.transform.forward * 6, t.transform.position, 0.01f);
     }
 
@@ -94,16 +93,15 @@ public class ScriptsTests : SceneTest
     {
         var cam = Make<Camera>("Main Camera");
         cam.tag = "MainCamera";
-        cam.transform.rotation = Quaternion.Euler(20, 40, 0);
-        var board = Make<CameraFacingBillboard>("Board");
-        board.transform.position = new Vector3(3, 1, 7);
-        Host.Step();
-        Near(-cam.transform.forward, board.transform.forward);
-        Near(cam.transform.up, board.transform.up);
-        cam.transform.rotation = Quaternion.Euler(0, -90, 10);
-        Host.Step();
-        Near(-cam.transform.forward, board.transform.forward);
-        Near(cam.transform.up, board.transform.up);
+        var board = Make<CameraFacingBillboard>("Board").transform;
+        board.position = new Vector3(3, 1, 7);
+        foreach (var turn in new[] { new Vector3(20, 40, 0), new Vector3(0, -90, 10) })
+        {
+            cam.transform.eulerAngles = turn;
+            Host.Step();
+            Near(-cam.transform.forward, board.forward);
+            Near(cam.transform.up, board.up);
+        }
     }
 
     [Fact]
@@ -114,7 +112,7 @@ public class ScriptsTests : SceneTest
         var p = new[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10) };
         foreach (var v in p) Make("Node", path.transform).transform.localPosition = v;
         Gizmos.drawn.Clear();
-        path.SendMessage("OnDrawGizmos");                           // as the editor does
+        path.SendMessage("OnDrawGizmos"); // as the editor does
         var lines = Gizmos.drawn.Where(s => s.kind == "Line").Select(s => (s.from, s.to));
         Assert.Equal(new[] { (p[2], p[0]), (p[0], p[1]), (p[1], p[2]) }, lines);
         Assert.Equal(p, Gizmos.drawn.Where(s => s.kind == "WireSphere" && s.radius == 0.3f).Select(s => s.from));
@@ -131,8 +129,8 @@ public class ScriptsTests : SceneTest
         ctl.cow = Make<Animator>("Cow", field.transform);
         ctl.pointA = Make("A", field.transform).transform;
         ctl.pointB = Make("B", field.transform).transform;
-        ctl.pointA.localPosition = new Vector3(2, 0, 0); ctl.pointA.localRotation = Quaternion.Euler(0, 180, 0);  // faces A
-        ctl.pointB.localPosition = new Vector3(2, 0, 10);                                                         // faces B
+        ctl.pointA.localPosition = new Vector3(2, 0, 0); ctl.pointA.localRotation = Quaternion.Euler(0, 180, 0); // faces A
+        ctl.pointB.localPosition = new Vector3(2, 0, 10); // faces B
         var cow = ctl.cow.transform;
         cow.localPosition = new Vector3(0, 0, 5);
         float speed = 0, turnAtB = -1, backAtA = -1, moo = -1, facing = -1;
@@ -142,15 +140,15 @@ public class ScriptsTests : SceneTest
             if (ctl.cow.GetFloat("Speed") == 1) cow.localPosition += cow.localRotation * Vector3.forward * 4 * Host.FrameTime;
             Host.Step();
             speed = ctl.cow.GetFloat("Speed");
-            if (t < 0.1f) { Assert.Equal(1f, speed); Assert.Equal(2f, cow.localPosition.x, 3); }   // starts at A facing B
+            if (t < 0.1f) { Assert.Equal(1f, speed); Assert.Equal(2f, cow.localPosition.x, 3); } // starts at A facing B
             if (turnAtB < 0 && speed == 0) { turnAtB = t; Assert.True(cow.localPosition.z > 9.2f); }
             if (turnAtB > 0 && backAtA < 0 && speed == 0 && t > turnAtB + 0.5f) { backAtA = t; Assert.True(cow.localPosition.z < 0.8f); }
             if (turnAtB > 0 && facing < 0 && t > turnAtB + 0.5f) facing = cow.localEulerAngles.y;
             if (moo < 0 && sound.isPlaying) moo = t;
         }
-        Assert.InRange(turnAtB, 2.2f, 2.5f);                         // 9.25 units at 4/s
-        Assert.InRange(backAtA, turnAtB + 2.35f, turnAtB + 2.55f);     // 0.3 s turn, then 8.5 units back
-        Assert.Equal(180f, facing, 1);                                 // walks back turned to A's rotation
+        Assert.InRange(turnAtB, 2.2f, 2.5f); // 9.25 units at 4/s
+        Assert.InRange(backAtA, turnAtB + 2.35f, turnAtB + 2.55f); // 0.3 s turn, then 8.5 units back
+        Assert.Equal(180f, facing, 1); // walks back turned to A's rotation
         Assert.InRange(moo, 2.95f, 3.05f);
     }
 
@@ -158,12 +156,7 @@ public class ScriptsTests : SceneTest
     public void MoveCloudSlidesTheCloudAndTextCopies()
     {
         var canvas = Make("Canvas");
-        RectTransform Rt(string name, Vector3 at)
-        {
-            var rt = Make<RectTransform>(name, canvas.transform);
-            rt.localPosition = at;
-            return rt;
-        }
+        RectTransform Rt(string name, Vector3 at) { var rt = Make<RectTransform>(name, canvas.transform); rt.localPosition = at; return rt; }
         var mc = canvas.AddComponent<moveCloud>();
         mc.cloud = Rt("Cloud", new Vector3(-500, 200, 0));
         mc.cloudStart = Rt("CloudStart", new Vector3(-500, 200, 0));
@@ -175,15 +168,15 @@ public class ScriptsTests : SceneTest
         int Copies() => canvas.transform.Cast<Transform>().Count(t => t.name == "Text(Clone)");
         const float dt = 0.05f;
         Host.Run(25f, dt);
-        Assert.Equal(2, Copies());                                  // copies made at 0 and 20 s
-        Host.Run(8f, dt);                                           // 33 s: 3 s wait, then half way of 60 s
+        Assert.Equal(2, Copies()); // copies made at 0 and 20 s
+        Host.Run(8f, dt); // 33 s: 3 s wait, then half way of 60 s
         Assert.InRange(mc.cloud.localPosition.x, -20f, 20f);
-        Assert.Equal(1, Copies());                                  // the 0 s copy went at 30 s
+        Assert.Equal(1, Copies()); // the 0 s copy went at 30 s
         Assert.InRange(canvas.transform.Cast<Transform>().First(t => t.name == "Text(Clone)").localPosition.x, 0f, 300f);
-        Host.Run(31f, dt);                                          // 64 s
+        Host.Run(31f, dt); // 64 s
         Assert.Equal(500f, mc.cloud.localPosition.x, 1);
-        Assert.Equal(2, Copies());                                  // made at 40 and 60 s
-        Host.Run(10f, dt);                                          // 74 s: a new pass from the start
+        Assert.Equal(2, Copies()); // made at 40 and 60 s
+        Host.Run(10f, dt); // 74 s: a new pass from the start
         Assert.InRange(mc.cloud.localPosition.x, -500f, -490f);
     }
 
@@ -197,9 +190,9 @@ public class ScriptsTests : SceneTest
         Assert.True(anim.GetBool("idle1"));
         Host.Run(0.1f);
         Assert.False(anim.GetBool("idle1"));
-        Host.Run(10f);                                              // 12.15 s
+        Host.Run(10f); // 12.15 s
         Assert.True(anim.GetBool("idle2"));
-        Host.Run(10.15f);                                           // 22.3 s
+        Host.Run(10.15f); // 22.3 s
         Assert.False(anim.GetBool("idle2"));
         Assert.True(anim.GetBool("idle1"));
     }
@@ -252,65 +245,56 @@ public class ScriptsTests : SceneTest
     [Fact]
     public void ParticleControllerOpensCratersShootsAndIsDestroyed()
     {
-        var pc = Effect(particleController.effectType.Craters, particleController.effectType.Shot, 3);
+        var pc = Effect(Craters, Shot, 3);
         Host.Step();
         Assert.True(pc.Particle1.activeSelf);
         Assert.Null(pc.Particle1.transform.parent);
         Assert.Equal(new[] { true, false, false }, pc.ExtraParticles1.Select(e => e.activeSelf));
-        Host.Run(0.45f);                                            // one more every 0.2 s
+        Host.Run(0.45f); // one more every 0.2 s
         Assert.True(pc.ExtraParticles1.All(e => e.activeSelf));
         pc.target.rotation = Quaternion.Euler(0, 90, 0);
         pc.CallAction();
         Assert.True(pc.Particle2.activeSelf);
         Assert.Null(pc.Particle2.transform.parent);
-        Near(Vector3.right * 50, pc.Particle2.GetComponent<Rigidbody>().velocity);   // shot along the target's forward
+        Near(Vector3.right * 50, pc.Particle2.GetComponent<Rigidbody>().velocity); // shot along the target's forward
         pc.CallDestroy();
         Host.Step();
         Assert.False(pc);
     }
 
-    [Theory]
-    [InlineData(particleController.effectType.OnlyActive, true)]
-    [InlineData(particleController.effectType.ActiveAndUnparent, false)]
-    public void ParticleControllerStartActivatesItsParticle(particleController.effectType type, bool keepsParent)
-    {
-        var pc = Effect(type, particleController.effectType.None);
-        Host.Step();
-        Assert.True(pc.Particle1.activeSelf);
-        Assert.Equal(keepsParent, pc.Particle1.transform.parent == pc.transform);
-    }
-
     [Fact]
-    public void ParticleControllerActionsExplodeAndOpenAllCratersAtOnce()
+    public void ParticleControllerShowsAndUnparentsByType()
     {
-        var boom = Effect(particleController.effectType.None, particleController.effectType.Explosion);
-        var craters = Effect(particleController.effectType.None, particleController.effectType.Craters, 3);
+        var only = Effect(OnlyActive, Explosion);
+        var free = Effect(ActiveAndUnparent, Craters, 2);
         Host.Step();
-        boom.CallAction(); craters.CallAction();
-        Assert.True(boom.Particle2.activeSelf && craters.Particle2.activeSelf);
-        Assert.Null(boom.Particle2.transform.parent);
-        Assert.True(craters.ExtraParticles2.All(e => e.activeSelf));
+        Assert.True(only.Particle1.activeSelf && free.Particle1.activeSelf);
+        Assert.Equal(only.transform, only.Particle1.transform.parent);
+        Assert.Null(free.Particle1.transform.parent);
+        only.CallAction(); free.CallAction();
+        Assert.True(only.Particle2.activeSelf && free.Particle2.activeSelf && free.ExtraParticles2.All(e => e.activeSelf));
+        Assert.Null(only.Particle2.transform.parent);
     }
 
     [Fact]
     public void ParticleControllerRotatesAroundTheCenterAndMovesAlongZ()
     {
-        var around = Effect(particleController.effectType.RotAround, particleController.effectType.None);
-        var moving = Effect(particleController.effectType.RotAroundAndMove, particleController.effectType.None);
+        var around = Effect(RotAround, None);
+        var moving = Effect(RotAroundAndMove, None);
         foreach (var pc in new[] { around, moving }) pc.Particle1.transform.localPosition = new Vector3(1, 0, 0);
-        Host.Run(0.25f);                                            // 720 deg/s around the effect's forward (Z): half a turn
+        Host.Run(0.25f); // 720 deg/s around the effect's forward (Z): half a turn
         Near(new Vector3(-1, 0, 0), around.Particle1.transform.localPosition, 0.01f);
-        Host.Run(0.75f);                                           // 1 s: the moving one is out at z 3
+        Host.Run(0.75f); // 1 s: the moving one is out at z 3
         Assert.Equal(1f, new Vector2(moving.Particle1.transform.localPosition.x, moving.Particle1.transform.localPosition.y).magnitude, 2);
         Assert.Equal(3f, moving.Particle1.transform.localPosition.z, 1);
-        Host.Run(1f);                                               // and back at z 0
+        Host.Run(1f); // and back at z 0
         Assert.Equal(0f, moving.Particle1.transform.localPosition.z, 1);
     }
 
     [Fact]
     public void ParticleControllerMultipleShotFiresFiveCopiesForward()
     {
-        var pc = Effect(particleController.effectType.MultipleShot, particleController.effectType.None);
+        var pc = Effect(MultipleShot, None);
         pc.transform.rotation = Quaternion.Euler(0, -90, 0);
         Host.Run(0.5f);
         Assert.Equal(3, Object.FindObjectsOfType<Rigidbody>().Count(r => r.name == "P1(Clone)"));
@@ -318,6 +302,6 @@ public class ScriptsTests : SceneTest
         var shots = Object.FindObjectsOfType<Rigidbody>().Where(r => r.name == "P1(Clone)").ToList();
         Assert.Equal(5, shots.Count);
         Assert.All(shots, s => { Assert.Null(s.transform.parent); Assert.False(s.isKinematic); Near(Vector3.left * 50, s.velocity); });
-        Assert.False(pc.Particle1.activeSelf);                      // the template stays hidden
+        Assert.False(pc.Particle1.activeSelf); // the template stays hidden
     }
 }

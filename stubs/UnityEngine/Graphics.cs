@@ -19,7 +19,7 @@ namespace UnityEngine
         public Color backgroundColor = Color.black;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+        public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
         public static Camera[] allCameras => FindObjectsOfType<Camera>();
         public float aspect => (float)Screen.width / Screen.height;
         // A perspective projection through the camera's transform.

@@ -49,8 +49,8 @@ namespace UnityEngine
         /// <summary>Runs one frame of the given length (before Time.timeScale).</summary>
         public static void Step(float deltaTime = FrameTime)
         {
-            Input.EndFrame();   // the host's input given since the last frame becomes this frame's
             Time.Advance(deltaTime);
+            Input.BeginFrame();
             foreach (var mb in Scene.Scripts().ToList())
                 if (!mb.started && mb.isActiveAndEnabled) { mb.started = true; Messages.Call(mb, "Start"); }
             Scene.Send("FixedUpdate");
@@ -71,10 +71,10 @@ namespace UnityEngine
             for (float t = 0; t < seconds - 1e-5f; t += deltaTime) Step(deltaTime);
         }
 
-        /// <summary>The key is pressed (down, held and released) during the next frame.</summary>
+        /// <summary>The key is pressed (down, held and released) during the next frame that is stepped.</summary>
         public static void PressKey(KeyCode key) => Input.Press(key);
 
-        /// <summary>The mouse (or a finger) clicks this screen point (origin bottom-left) during the next frame.</summary>
+        /// <summary>The mouse (or a finger) clicks this screen point (origin bottom-left) during the next frame that is stepped.</summary>
         public static void Click(Vector2 point) => Input.Click(point);
 
         /// <summary>Takes an object out of the scene as an asset (a prefab): it does not run and is not found, and Instantiate copies it in.</summary>
@@ -93,8 +93,10 @@ namespace UnityEngine
             Scene.objects.Clear(); Scene.pendingDestroy.Clear(); Scene.pendingLoad = null;
             PlayerPrefs.DeleteAll();
             Time.Reset();
-            Input.EndFrame();
+            Input.BeginFrame();
+            Gizmos.drawn.Clear();
             Application.Reset();
+            LayerMask.Reset();
         }
     }
 }

@@ -76,8 +76,8 @@ namespace UnityEngine
 
         internal static void Press(KeyCode k) => nextPressed.Add(k);
         internal static void Click(Vector2 p) { nextClick = true; mouse = p; }
-        // The host's input for the next frame becomes this frame's.
-        internal static void EndFrame()
+        // The host's input given before this frame becomes this frame's.
+        internal static void BeginFrame()
         {
             pressed.Clear(); pressed.UnionWith(nextPressed); nextPressed.Clear();
             wasClick = click; click = nextClick; nextClick = false;
@@ -199,6 +199,8 @@ namespace UnityEngine
         /// <summary>The project's layer names (index = layer), as the tag manager's settings hold them: the "layers:" list of
         /// ProjectSettings/TagManager.asset beside the program when it is shipped, else Unity's defaults; the host may set them.</summary>
         public static string[] layerNames = ReadLayerNames(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.asset"));
+        static readonly string[] projectLayerNames = layerNames;
+        internal static void Reset() => layerNames = projectLayerNames.ToArray();
         static string[] ReadLayerNames(string file)
         {
             if (!File.Exists(file)) return new[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
