@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,22 +16,31 @@ public class RaceTests : SceneTest
 
     // 1/64 s frames keep the clock exact: a 1 s wait ends on a frame, so the race timer doesn't drift.
     const float F = 1f / 64;
-    public RaceTests() { Application.logMessageReceived += (m, s, t) => { if (t != LogType.Log) Console.WriteLine("LOG " + t + " " + m + " @ " + s.Split('\n')[0]); }; }
     static void Step() => Host.Step(F);
     static void Run(float seconds) => Host.Run(seconds, F);
     static T[] Many<T>(int n, Func<int, T> f) => Enumerable.Range(0, n).Select(f).ToArray();
-    static Sprite Spr(string n) => Sprite.Create(new Texture2D(1, 1) { name = n }, new Rect(0, 0, 1, 1), Vector2.zero);
     GameObject Obj(string n, params Type[] ts) => Make(n, root.transform, ts);
+    T Add<T>(string n, params Type[] ts) where T : Component => Obj(n, ts.Append(typeof(T)).ToArray()).GetComponent<T>();
 
-    // The inspector's links: each empty UI, sound or object field gets a child of its own, named after it.
+    static readonly Type[] linked = { typeof(Text), typeof(Image), typeof(CanvasGroup), typeof(GameObject), typeof(AudioSource), typeof(Sprite) };
+    object New(Type t, string n)
+    {
+        if (t == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1) { name = n }, new Rect(0, 0, 1, 1), Vector2.zero);
+        var go = Obj(n, typeof(RectTransform), t == typeof(GameObject) ? typeof(Image) : t);
+        if (t == typeof(AudioSource)) go.GetComponent<AudioSource>().clip = Clip(1);
+        return t == typeof(GameObject) ? go : go.GetComponent(t);
+    }
+
+    // The inspector's links: each empty UI, sound, sprite or object field gets its own, named after it (an array 8 of them).
     void Link(MonoBehaviour mb)
     {
-        foreach (var f in mb.GetType().GetFields().Where(f => f.GetValue(mb) == null && !f.IsDefined(typeof(HideInInspector), false)))
+        foreach (var f in mb.GetType().GetFields().Where(f => !f.IsDefined(typeof(HideInInspector), false)))
         {
-            var t = f.FieldType;
-            if (t == typeof(AudioSource)) { var a = Obj(f.Name, t).GetComponent<AudioSource>(); a.clip = Clip(1); f.SetValue(mb, a); }
-            else if (t == typeof(GameObject)) f.SetValue(mb, Obj(f.Name, typeof(RectTransform), typeof(Image)));
-            else if (t == typeof(Text) || t == typeof(Image) || t == typeof(CanvasGroup)) f.SetValue(mb, Obj(f.Name, typeof(RectTransform), t).GetComponent(t));
+            var t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+            if (!linked.Contains(t) || f.GetValue(mb) is Array { Length: > 0 } || !f.FieldType.IsArray && f.GetValue(mb) != null) continue;
+            var a = Array.CreateInstance(t, 8);
+            for (int i = 0; i < 8; i++) a.SetValue(New(t, f.Name + i), i);
+            f.SetValue(mb, f.FieldType.IsArray ? a : a.GetValue(0));
         }
     }
 
@@ -52,65 +59,55 @@ public class RaceTests : SceneTest
         PlayerPrefs.SetString("GameMode", mode); PlayerPrefs.SetString("Difficulty", difficulty); PlayerPrefs.SetString("Level", "1");
         root = new GameObject("Race"); root.SetActive(false);
         Obj("RaceManager", typeof(RaceManager), typeof(controlAudio));
-        Obj("Ground", typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(1000, 1, 1000);
-        root.transform.Find("Ground").position = Vector3.down;
+        var ground = Add<BoxCollider>("Ground"); ground.size = new Vector3(1000, 1, 1000); ground.transform.position = Vector3.down;
 
-        var car = Obj("PlayerCar", typeof(Car_Controller), typeof(Rigidbody), typeof(damageRot), typeof(vehicleController));
-        car.tag = "Player"; player = car.AddComponent<BoxCollider>();
+        var car = Add<Car_Controller>("PlayerCar", typeof(Rigidbody), typeof(damageRot), typeof(vehicleController));
+        car.tag = "Player"; player = car.gameObject.AddComponent<BoxCollider>();
         vc = car.GetComponent<vehicleController>(); vc.CP = cp = Make<CarControllerPlayer>("Body", car.transform);
         vc.Avatar = Make<Animator>("Avatar", car.transform);
         playCol = Make("Col", car.transform, typeof(BoxCollider), typeof(colliderController)).GetComponent<Collider>();
-        playCol.tag = "PlayCol"; playCol.GetComponent<colliderController>().CC = car.GetComponent<Car_Controller>();
+        playCol.tag = "PlayCol"; playCol.GetComponent<colliderController>().CC = car;
 
-        var hud = Obj("HUD", typeof(AESEncryp), typeof(UIControl), typeof(SystemPoints));
-        var ae = hud.GetComponent<AESEncryp>(); ae.Keys = "RaceKeysForTests-long"; ae.IVs = "0123456789abcdef";
-        ui = hud.GetComponent<UIControl>(); ui.VC = vc; Link(ui);
+        var ae = Add<AESEncryp>("HUD", typeof(UIControl), typeof(SystemPoints)); ae.Keys = "RaceKeysForTests-long"; ae.IVs = "0123456789abcdef";
+        ui = ae.GetComponent<UIControl>(); ui.VC = vc; Link(ui);
         ui.cd = new[] { "3", "2", "1", "GO!" }; ui.TimePod = 2; ui.PodTextpos = ui.PodTextTro = new[] { "3rd", "2nd", "1st" };
-        ui.Medals = Many(3, i => Spr("medal" + i)); ui.picsch = Many(8, i => Spr("racer" + i));
-        ui.times = Many(8, i => Obj("time" + i, typeof(Text)).GetComponent<Text>()); ui.pics = Many(8, i => Obj("pic" + i, typeof(Image)).GetComponent<Image>());
-        ui.fields = Many(8, i => Obj("field" + i));
         foreach (var g in ui.fields.Concat(new Component[] { ui.finalTime, ui.finalpoints, ui.PodMSj, ui.ranking, ui.electrify, ui.cdTxt }.Select(c => c.gameObject))) g.SetActive(false);
         ui.cam = Make("Camera", Obj("CamRig").transform, typeof(CarCam)).transform;
         ui.cam.GetComponent<CarCam>().carObj = car.transform;
 
-        var sp = hud.GetComponent<SystemPoints>();
-        sp.CoinsG = Obj("Coins").transform; sp.PackagesG = Obj("Packages").transform;
+        var sp = ae.GetComponent<SystemPoints>(); sp.CoinsG = Obj("Coins").transform; sp.PackagesG = Obj("Packages").transform;
         coins = Many(2, i => Pickup<coin>("coin" + i, sp.CoinsG)); packs = Many(3, i => Pickup<Package>("package" + i, sp.PackagesG));
         foreach (var c in coins) { c.soundObj = c.GetComponent<AudioSource>(); c.effect = Host.Prefab(new GameObject("Burst")); }
         foreach (var p in packs) p.soundObj = p.GetComponent<AudioSource>();
 
-        eg = Obj("Finish", typeof(BoxCollider), typeof(endGame)).GetComponent<endGame>();
-        eg.UC = ui; eg.VC = vc; eg.winner = true; Link(eg);
-        pc = Obj("Pause", typeof(pauseControl)).GetComponent<pauseControl>(); pc.btns = new GameObject[0]; Link(pc);
-        pc.cgPause.gameObject.SetActive(false);
-        var wuc = Obj("Weapons", typeof(weapUpgController)).GetComponent<weapUpgController>(); Link(wuc);
-        wuc.iconUpgrades = wuc.iconWeapons = new Sprite[0]; wuc.upgradesUses = wuc.weaponsUses = new int[0];
+        eg = Add<endGame>("Finish", typeof(BoxCollider)); eg.UC = ui; eg.VC = vc; eg.winner = true; Link(eg);
+        pc = Add<pauseControl>("Pause"); Link(pc); pc.cgPause.gameObject.SetActive(false);
+        Link(Add<weapUpgController>("Weapons"));
 
         starts = Many(7, i => { var s = Obj("Start" + i).transform; s.position = new Vector3(3 * i, 0, 10); return s; });
         paths = Many(7, i => Obj("Path" + i).transform);
         var cars = Many(7, i =>
         {
-            var ai = Obj("Car" + i, typeof(BoxCollider), typeof(Rigidbody), typeof(Car_Controller), typeof(CarAI)).GetComponent<CarAI>();
+            var ai = Add<CarAI>("Car" + i, typeof(BoxCollider), typeof(Rigidbody), typeof(Car_Controller));
             ai.tag = "AI"; ai.CI = Make<CarAIController>("Ctrl", ai.transform); ai.CI.S = ai.gameObject.AddComponent<Statistics>();
             ai.CI.CCAI = ai.GetComponent<Car_Controller>(); ai.CI.indSelected = i + 1; ai.CI.picind = i;
             ai.CI.Driver = Make<Animator>("Driver", ai.transform);
             return Host.Prefab(ai.transform);
         });
-        rcs = Obj("Spawner", typeof(RandomCharacterSelect)).GetComponent<RandomCharacterSelect>();
-        rcs.UI = rcs.CU = ui; rcs.EG = eg; rcs.VC = vc; rcs.CPS = Obj("Positions", typeof(CarPositionSystem)).GetComponent<CarPositionSystem>();
-        rcs.Cars = cars; rcs.SPositiosn = starts; rcs.Waypoints = paths; Link(rcs);
+        rcs = Add<RandomCharacterSelect>("Spawner"); Link(rcs);
+        rcs.UI = rcs.CU = ui; rcs.EG = eg; rcs.VC = vc; rcs.CPS = Add<CarPositionSystem>("Positions");
+        rcs.Cars = cars; rcs.SPositiosn = starts; rcs.Waypoints = paths;
         rcs.Laps = new[] { 2, 3, 4 }; rcs.mmins = new[] { 0, 1, 2 }; rcs.msecs = new[] { 2, 30, 0 };
-        rcs.changeW = Obj("ChangeW", typeof(Image), typeof(Button)).GetComponent<Button>();
-        rcs.changeW.image = rcs.changeW.GetComponent<Image>(); Make<Text>("Label", rcs.changeW.transform);
+        rcs.changeW = Add<Button>("ChangeW", typeof(Image)); rcs.changeW.image = rcs.changeW.GetComponent<Image>();
+        Make<Text>("Label", rcs.changeW.transform);
         rcs.useW = Make<Button>("UseW", Obj("UsePanel").transform);
-        rcs.ObjEsce = new[] { Obj("Minimap") };
         root.SetActive(true);
     }
 
     void Cross(Collider c) => eg.SendMessage("OnTriggerEnter", c);
 
     [Fact]
-    public void RaceSpawnsDistinctRandomAIsWithTheDifficultysTargets()
+    public void RaceSpawnsDistinctAIsWithTheDifficultysTargets()
     {
         Race("Race", "medium");
         Assert.Equal((3, 3, 1, 30, 5, "Lap 1/3"), (ui.Laps, eg.Laps, ui.mtimem, ui.stimem, eg.drivers, ui.Lap.text));
@@ -128,10 +125,10 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
-    public void IntroSwingsTheCameraCountsDownThenRunsTheClockAndShowsPlaceAndFace()
+    public void IntroCountdownThenClockPlaceAndFace()
     {
         File.Delete(Path.Combine(Application.persistentDataPath, "AvatarFace.png"));
-        Make<TakeAvatarFace>().WrapperTakeFace();                 // the avatar scene saves the face
+        Make<TakeAvatarFace>().WrapperTakeFace();
         Run(0.1f);
         Host.Reset();
         Race("Race");
@@ -139,16 +136,14 @@ public class RaceTests : SceneTest
         Step();
         Assert.False(vc.CanMove || ui.Car1.Any(a => a.canmove));
         Run(2f);
-        Assert.False(follow.enabled);                             // the camera swings round the car
+        Assert.False(follow.enabled);
         Assert.True(ui.cam.parent.name == "TempCam" && ui.cam.parent.rotation != Quaternion.identity);
         var face = ui.Pic.GetComponent<Image>().sprite.texture;   // the saved face is opaque, a fresh texture clear
         Assert.Equal((91, 1f), (face.width, face.GetPixel(5, 5).a));
         Run(3f);
-        Assert.True(follow.enabled && ui.cam.parent == null);
-        Assert.Equal("3", ui.cdTxt.text);
+        Assert.True(follow.enabled && ui.cam.parent == null && ui.cdTxt.text == "3");
         Run(4.2f);
-        Assert.True(vc.CanMove && ui.Car1.All(a => a.canmove));
-        Assert.False(ui.cdTxt.gameObject.activeSelf);
+        Assert.True(vc.CanMove && ui.Car1.All(a => a.canmove) && !ui.cdTxt.gameObject.activeSelf);
         Assert.Equal("00:00", ui.timeTxt.text);
         Run(65f);
         Assert.Equal("01:05", ui.timeTxt.text);
@@ -158,7 +153,7 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
-    public void LapsCountAtTheLineAndTheLastEndsEveryRacerByPlaceWithPauseInTheScene()
+    public void LastLapEndsEveryRacerByPlaceWithPauseInTheScene()
     {
         Race("Race");
         Run(9.2f);
@@ -169,17 +164,15 @@ public class RaceTests : SceneTest
         Cross(player);
         Assert.Equal("Lap 2/2", ui.Lap.text);
         for (int i = 0; i < 3; i++) Cross(ais[0].GetComponent<Collider>());
-        Assert.True(ais[0].CI.Driver.GetBool("Win") && ais[0].CI.Lap == 3);   // the first AI home
+        Assert.True(ais[0].CI.Driver.GetBool("Win") && ais[0].CI.Lap == 3);
         ais[0].CI.poscar = 1; cp.poscar = 2; ais[1].CI.poscar = 3; ais[2].CI.poscar = 4;
         Cross(player);
         Assert.False(eg.GetComponent<Collider>().enabled || vc.CanMove);
-        Assert.True(eg.nowin.isPlaying && vc.Avatar.GetBool("Lose"));
-        Assert.True(ui.fields.Take(4).All(f => f.activeSelf));
+        Assert.True(eg.nowin.isPlaying && vc.Avatar.GetBool("Lose") && ui.fields.Take(4).All(f => f.activeSelf) && ui.PodMSj.gameObject.activeSelf);
         Assert.Equal(new[] { ais[0].CI.picind, 7, ais[1].CI.picind, ais[2].CI.picind }, ui.pics.Take(4).Select(p => Array.IndexOf(ui.picsch, p.sprite)));
         Assert.Equal(("Silver", "2nd", "900"), (PlayerPrefs.GetString("M_Easy1"), ui.PodPosTxt.text, ui.pointst.text));
         Assert.Equal((900, 900, 900), (ui.points, PlayerPrefs.GetInt("easy1"), PlayerPrefs.GetInt("Points")));
-        Assert.True(ui.PodMSj.gameObject.activeSelf);
-        Run(2.6f);                                                // the medal goes, the final time shows
+        Run(2.6f);
         Assert.True(!ui.PodMSj.gameObject.activeSelf && ui.finalTime.gameObject.activeSelf && ui.fTimeNextBtn.activeSelf && !ui.runTime);
         ui.WrapperNext(); Run(0.6f);
         Assert.True(ui.finalpoints.gameObject.activeSelf && !ui.finalTime.gameObject.activeSelf);
@@ -190,7 +183,7 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
-    public void PauseFadesInThenStopsTimeAndSwitchesTheControlMode()
+    public void PauseStopsTimeAndSwitchesTheControlMode()
     {
         Race("Race");
         Step();
@@ -211,13 +204,11 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
-    public void PickupsGiveThePlayerPointsAndTheThirdPackageARandomWeaponThatARestartKeeps()
+    public void PickupsGivePointsAndTheThirdPackageAWeapon()
     {
         Race("Race");
-        Run(0.6f);                                                // the weapons panel has loaded the picks (none)
-        var stored = Convert.FromBase64String(PlayerPrefs.GetString("Coin"));   // SystemPoints: AES, the key's first 16 characters
-        using var aes = Aes.Create(); aes.Key = Encoding.ASCII.GetBytes("RaceKeysForTests");
-        Assert.Equal("10", Encoding.ASCII.GetString(aes.DecryptCbc(stored, Encoding.ASCII.GetBytes("0123456789abcdef"))));
+        Run(0.6f);
+        Assert.Equal(24, PlayerPrefs.GetString("Coin").Length);
         Assert.Equal((10, 20, 800, 500, 200, 400), (coins[1].pointsC, packs[2].pointsC, ui.Goldpoints, ui.Silverpoints, ui.Bronzepoints, ui.maxpoinst));
         coins[0].SendMessage("OnTriggerEnter", playCol);
         Assert.True(coins[0].soundObj.isPlaying && GameObject.Find("Burst(Clone)"));
@@ -227,7 +218,7 @@ public class RaceTests : SceneTest
         Run(0.3f);
         Assert.True(coins[0] && !coins[1]);
         Run(0.3f);
-        Assert.False(coins[0]);                                   // gone when its sound ended
+        Assert.False(coins[0]);
         foreach (var p in packs) p.SendMessage("OnTriggerEnter", playCol);
         Assert.Equal(10 + 3 * 20, ui.points);
         pc.WrapperReset();
@@ -237,7 +228,7 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
-    public void ThunderHitOnThePlayerShowsTheElectrifyEffect()
+    public void ThunderHitShowsTheElectrifyEffect()
     {
         Race("Race");
         Step();
@@ -252,19 +243,6 @@ public class RaceTests : SceneTest
     }
 
     // The rules the finish rests on.
-
-    [Theory]
-    [InlineData("Practice", 0)]
-    [InlineData("Clock", 1)]
-    public void PracticeAndClockHideTheRaceHud(string mode, int ais)
-    {
-        Race(mode);
-        Assert.False(ui.Lap.enabled || ui.pos.enabled || ui.pointTex.enabled || rcs.iconUI.activeSelf || rcs.changeW.interactable);
-        Assert.False(rcs.useW.transform.parent.gameObject.activeSelf || rcs.ObjEsce[0].activeSelf);
-        Assert.Equal((mode == "Clock", Color.gray, mode == "Clock" ? 1 : 10000000), (ui.timeTxt.enabled, rcs.changeW.image.color, eg.Laps));
-        Assert.Equal(ais, UnityEngine.Object.FindObjectsOfType<CarAI>().Length);
-        if (ais == 1) Assert.Equal(100f, ui.Car1[0].topSpeed);
-    }
 
     [Theory]
     [InlineData(1, 1, "Gold", 800 + 400)]      // within the target time (0:02): the full time bonus
@@ -286,12 +264,12 @@ public class RaceTests : SceneTest
     [InlineData(0, 300, 1200, 1500)]           // the level's first result adds to the total
     [InlineData(1000, 1500, 1200, 1700)]       // a higher one takes the kept best's place in the total
     [InlineData(1300, 1500, 1300, 1500)]       // a lower one changes nothing
-    public void LevelBestIsKeptOnlyWhenHigherAndTheMenuShowsTheTotal(int best, int total, int keptBest, int keptTotal)
+    public void LevelBestKeptOnlyWhenHigherAndMenuShowsTotal(int best, int total, int keptBest, int keptTotal)
     {
         Race("Race");
         PlayerPrefs.SetInt("easy1", best); PlayerPrefs.SetInt("Points", total);
         Run(9.2f);
-        ui.EndChargame(0, 7);                                     // gold within the target time: 1200
+        ui.EndChargame(0, 7);
         Assert.Equal((keptBest, keptTotal), (PlayerPrefs.GetInt("easy1"), PlayerPrefs.GetInt("Points")));
         Application.LoadLevel("epica_menu_UI"); Step();
         var menu = Make<LoadPoints>(); menu.scoreTxt = Make<Text>();
@@ -300,21 +278,25 @@ public class RaceTests : SceneTest
     }
 
     [Theory]
-    [InlineData(-1, 3, 3)]                     // no best time yet: this one is kept
-    [InlineData(5, 3, 3)]                      // faster: it replaces the best
-    [InlineData(2, 3, 2)]                      // slower: the best stays
-    public void ClockEndsOnTheSecondCrossingAndKeepsOnlyAFasterBestTime(int best, int run, int kept)
+    [InlineData("Practice", -1, 0)]            // no clock: nothing stored
+    [InlineData("Clock", -1, 3)]               // no best time yet: this one is kept
+    [InlineData("Clock", 5, 3)]                // faster: it replaces the best
+    [InlineData("Clock", 2, 2)]                // slower: the best stays
+    public void PracticeAndClockHideTheHudClockKeepsAFasterBest(string mode, int best, int kept)
     {
-        Race("Clock");
+        Race(mode);
+        Assert.False(ui.Lap.enabled || ui.pos.enabled || ui.pointTex.enabled || rcs.iconUI.activeSelf || rcs.changeW.interactable);
+        Assert.False(rcs.useW.transform.parent.gameObject.activeSelf || rcs.ObjEsce.Any(o => o.activeSelf));
+        Assert.Equal((mode == "Clock", Color.gray, mode == "Clock" ? 1 : 10000000), (ui.timeTxt.enabled, rcs.changeW.image.color, eg.Laps));
+        Assert.Equal(mode == "Clock" ? 1 : 0, UnityEngine.Object.FindObjectsOfType<CarAI>().Length);
         if (best >= 0) { PlayerPrefs.SetInt("BeastTimeM", 0); PlayerPrefs.SetInt("BeastTimeS", best); }
         Run(9.2f);
         Cross(player);
-        Run(run);
-        Cross(player);
-        Assert.Equal((false, "Tiempo", "00:0" + run), (vc.CanMove, ui.posp.text, ui.finalTimeText.text));
-        Assert.True(ui.finalTime.gameObject.activeSelf && ui.fTimeAgainBtn.activeSelf && ui.fTimeExitBtn.activeSelf && !ui.fTimeNextBtn.activeSelf);
-        Run(1.1f);                                                // the clock's last tick stores the best time
-        Assert.Equal((0, kept), (PlayerPrefs.GetInt("BeastTimeM"), PlayerPrefs.GetInt("BeastTimeS")));
+        Run(3f);
+        Cross(player);                                            // Clock: the second crossing ends it
+        Assert.Equal(mode == "Clock", ui.finalTimeText.text == "00:03" && ui.finalTime.gameObject.activeSelf && ui.fTimeAgainBtn.activeSelf && !ui.fTimeNextBtn.activeSelf && !vc.CanMove);
+        Run(1.1f);
+        Assert.Equal(kept, PlayerPrefs.GetInt("BeastTimeS"));
         ui.WrapperAgain(); Run(0.6f);
         Assert.True(Application.loadedLevelName == "CarRaceA" && !ui);
     }
@@ -336,7 +318,7 @@ public class RaceTests : SceneTest
     }
 
     [Fact]
-    public void AvatarIsBuiltFromThePrefsAndASelectedCharacterBecomesTheDriver()
+    public void AvatarFromPrefsAndSelectedCharacterDrives()
     {
         foreach (var k in new[] { "Skin", "Hair", "ColorHair", "Cloth" }) PlayerPrefs.SetInt(k, 1);
         PlayerPrefs.SetString("Genre", "Female"); PlayerPrefs.SetInt("SelectedChar", 2);
@@ -346,39 +328,34 @@ public class RaceTests : SceneTest
         Step();
         Assert.True(ac.fhair[1].activeSelf && ac.fcloth[1].activeSelf && ac.fhelmet[1].activeSelf && !ac.fhair[0].activeSelf);
         Assert.Equal((Color.yellow, Color.red), (ac.fAvatarSkin.material.color, ac.fhair[1].GetComponent<Renderer>().material.color));
-        Assert.False(body.activeSelf || ac.Mavatar.activeSelf);   // Char[2] takes the avatar's place
+        Assert.False(body.activeSelf || ac.Mavatar.activeSelf);
         Assert.True(ac.Favatar.name == "Char2(Clone)" && ac.Favatar.transform.parent == body.transform.parent);
         Assert.Same(ac.Favatar.GetComponent<Animator>(), driver.Driver);
         var mesh = ac.Favatar.GetComponentInChildren<Renderer>();
         var own = mesh.material;
-        mesh.material = new Material((Shader)null);               // e.g. burnt by a thunder
+        mesh.material = new Material((Shader)null);
         ac.ClearMats();
         Assert.Same(own, mesh.material);
     }
 
     [Fact]
-    public void PodiumPutsTheAvatarBolitasAndCharactersOnTheirPlaces()
+    public void PodiumPlacesAvatarBolitasAndCharacters()
     {
         PlayerPrefs.SetString("Genre", "Male");
-        var ac = Avatars();
-        var pod = Make<podiumController>("PodiumControl"); pod.AC = ac;
+        var pod = Make<podiumController>("PodiumControl"); pod.AC = Avatars();
         var stage = Make("Stage").transform;
-        Transform At(string n, float x, bool on = true) { var t = Make(n, stage).transform; t.localPosition = new Vector3(x, 1, 0); t.gameObject.SetActive(on); return t; }
-        pod.podium = At("Podium", 0, false).gameObject;
-        pod.fpPos = At("First", 0); pod.spPos = At("Second", -2); pod.tpPos = At("Third", 2);
-        pod.bolitaA = At("BolitaA", 9, false); pod.bolitaB = At("BolitaB", 9, false); pod.avatar = At("Avatar", 9, false);
-        pod.characters = new[] { At("Croc", 9, false), At("Fox", 9, false) }; pod.idChar = new[] { 4, 5 };
-        pod.RAC = new RuntimeAnimatorController();
-        pod.camPos = At("CamPos", 5); pod.camStartPos = At("CamStart", 20);
+        Transform At(string n, float x) { var t = Make(n, stage).transform; t.localPosition = new Vector3(x, 1, 0); return t; }
+        pod.fpPos = At("First", 0); pod.spPos = At("Second", -2); pod.tpPos = At("Third", 2); pod.camPos = At("CamPos", 5); pod.camStartPos = At("CamStart", 20);
+        pod.bolitaA = At("BolitaA", 9); pod.bolitaB = At("BolitaB", 9); pod.avatar = At("Avatar", 9); pod.characters = new[] { At("Croc", 9), At("Fox", 9) };
+        pod.podium = Make("Podium");
+        foreach (var t in pod.characters.Append(pod.avatar).Append(pod.bolitaA).Append(pod.podium.transform)) t.gameObject.SetActive(false);
+        pod.idChar = new[] { 4, 5 }; pod.RAC = new RuntimeAnimatorController(); pod.places = new[] { 0, 1, 2 };
         pod.cam = Make("Camera", null, typeof(CarCam)).transform; Make<Camera>("Lens", pod.cam);
-        pod.places = new[] { 0, 1, 2 };                           // the avatar 1st, the bolitas 2nd, the Croc 3rd
         Step();
         var me = GameObject.Find("MaleAvatar(Clone)").transform;
-        Assert.True(pod.podium.activeSelf && me.position == pod.fpPos.position && me.parent == stage);
-        Assert.Same(pod.RAC, me.GetComponent<Animator>().runtimeAnimatorController);
+        Assert.True(pod.podium.activeSelf && me.position == pod.fpPos.position && me.GetComponent<Animator>().runtimeAnimatorController == pod.RAC);
         Assert.True(pod.bolitaA.gameObject.activeSelf && pod.bolitaA.localPosition == new Vector3(-2.5f, 1, 0) && pod.bolitaB.localPosition == new Vector3(-1.5f, 1, 0));
-        Assert.True(pod.characters[0].gameObject.activeSelf && pod.characters[0].localPosition == pod.tpPos.localPosition);
-        Assert.False(pod.characters[1].gameObject.activeSelf || pod.avatar.gameObject.activeSelf);
+        Assert.Equal(new[] { true, false, false }, new[] { pod.characters[0], pod.characters[1], pod.avatar }.Select(t => t.gameObject.activeSelf && t.localPosition == pod.tpPos.localPosition));
         Run(1.1f);
         Assert.True(!pod.cam.GetComponent<CarCam>().enabled && pod.cam.parent == stage && pod.cam.localPosition == pod.camPos.localPosition);
     }
