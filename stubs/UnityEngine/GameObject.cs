@@ -146,7 +146,7 @@ namespace UnityEngine
             foreach (var f in Fields(c.GetType()))
             {
                 var t = f.FieldType;
-                if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || (f.Attributes & System.Reflection.FieldAttributes.NotSerialized) != 0 || f.GetValue(c) != null) continue;
+                if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null) continue;
                 if (t == typeof(string)) f.SetValue(c, "");
                 else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
