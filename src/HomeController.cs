@@ -105,5 +105,11 @@ public class HomeProperty
 		// Truncated, so 12.7 becomes 12.
 		percent = (int)levelInfo[select.level].percent;
 	}
+	/// <summary>
+	/// The price of the selected level less the price of the current one.
+	/// </summary>
+	public float getLevelLeapCosts() {
+		return levelInfo[select.level].price - levelInfo[level].price;
+	}
 
 } // end class

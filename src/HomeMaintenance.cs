@@ -28,12 +28,4 @@ public class HomeMaintenance : HomeProperty
 		acceptLevel();
 		pct = percent;
 	}
-
-	/// <summary>
-	/// The price of the selected level less the price of the current one.
-	/// </summary>
-	public float getLevelLeapCosts()
-	{
-		return levelInfo[select.level].price - levelInfo[level].price;
-	}
 }

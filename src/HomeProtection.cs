@@ -21,12 +21,4 @@ public class HomeProtection : HomeProperty
 		acceptLevel();
 		lvl = level;
 	}
-
-	/// <summary>
-	/// The price of the selected level less the price of the current one.
-	/// </summary>
-	public float getLevelLeapCosts()
-	{
-		return levelInfo[select.level].price - levelInfo[level].price;
-	}
 }
