@@ -10,7 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal Transform tr;
         bool selfActive = true;
-        internal bool keep, registered;
+        internal bool registered;
         string objTag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
@@ -30,7 +30,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get => objTag; set => objTag = value; }
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && !destroyed && (tr.parent == null || tr.parent.go.activeInHierarchy);
         public bool CompareTag(string t) => objTag == t;
@@ -157,9 +156,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
 
         IEnumerable<GameObject> Below(bool includeInactive) =>
             includeInactive ? Subtree() : Subtree().Where(g => g.activeInHierarchy);
@@ -182,15 +179,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {method} has no receiver!");
         }
-        public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Subtree().Where(g => g.activeInHierarchy).ToList()) g.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-        }
-        public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = tr; t != null; t = t.parent) t.go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         // Finds an active object by name, or by path ("a/b") from a root.
         public static GameObject Find(string name)
@@ -209,7 +197,6 @@ namespace UnityEngine
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Scene.objects.FirstOrDefault(g => g.objTag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Scene.objects.Where(g => g.objTag == tag && g.activeInHierarchy).ToArray();
 
         internal override void DestroyNow()
         {

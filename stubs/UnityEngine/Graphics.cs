@@ -10,55 +10,26 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, orthographicSize = 5;
-        public bool orthographic;
-        public Color backgroundColor = Color.black;
-        public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-        public static Camera[] allCameras => FindObjectsOfType<Camera>();
-        public float aspect => (float)Screen.width / Screen.height;
-        // A perspective projection through the camera's transform.
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            var l = transform.InverseTransformPoint(p);
-            float f = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-            return l.z == 0 ? new Vector3(Screen.width / 2f, Screen.height / 2f, 0) : new Vector3(Screen.width / 2f + l.x / l.z * f, Screen.height / 2f + l.y / l.z * f, l.z);
-        }
-        public Vector3 ScreenToWorldPoint(Vector3 s)
-        {
-            float f = Screen.height / 2f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-            return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) / f * s.z, (s.y - Screen.height / 2f) / f * s.z, s.z));
-        }
-        public Ray ScreenPointToRay(Vector3 s) => new Ray(transform.position, ScreenToWorldPoint(new Vector3(s.x, s.y, 1)) - transform.position);
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture2D : Texture
     {
         Color32[] pixels;
         public TextureFormat format { get; private set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             this.width = width; this.height = height; this.format = format;
             pixels = new Color32[width * height];
         }
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
+        public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
-        public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         // Reads the screen; nothing is rendered here, so the screen is black.
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
         {
@@ -100,12 +71,9 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / 100, rect.height / 100, 0));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
             new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name ?? "" };
     }
-
-    public class Font : Object { }
 
     public class RectOffset
     {
@@ -116,49 +84,21 @@ namespace UnityEngine
         public int vertical => top + bottom;
     }
 
-    public class GUIStyleState { public Texture2D background; public Color textColor = Color.black; }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
-    public class GUIStyle
-    {
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
-        public RectOffset border = new RectOffset(), padding = new RectOffset(), margin = new RectOffset();
-        public Font font;
-        public int fontSize;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public bool wordWrap;
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { if (other != null) { normal = other.normal; fontSize = other.fontSize; alignment = other.alignment; } }
-    }
-
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public class GUIStyle { }
 
     /// <summary>Immediate-mode GUI: a Button is true when the host's click of this frame falls in its rect (the first one takes it).</summary>
     public static class GUI
     {
         static bool clickFree;
-        public static Color color { get; set; } = Color.white;
-        public static int depth { get; set; }
-        public static bool enabled { get; set; } = true;
         internal static void BeginFrame() => clickFree = Input.GetMouseButtonUp(0);
-        public static bool Button(Rect r, string text) => Hit(r);
-        public static bool Button(Rect r, string text, GUIStyle style) => Hit(r);
-        public static bool Button(Rect r, Texture image) => Hit(r);
-        public static bool Button(Rect r, Texture image, GUIStyle style) => Hit(r);
-        static bool Hit(Rect r)
+        public static bool Button(Rect r, string text, GUIStyle style)
         {
             var m = Input.mousePosition;
-            if (!clickFree || !enabled || !r.Contains(new Vector2(m.x, Screen.height - m.y))) return false;
+            if (!clickFree || !r.Contains(new Vector2(m.x, Screen.height - m.y))) return false;
             clickFree = false;
             return true;
         }
         public static void DrawTexture(Rect r, Texture image) { }
-        public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend = true, float aspect = 0) { }
-        public static void Label(Rect r, string text) { }
-        public static void Label(Rect r, string text, GUIStyle style) { }
-        public static void Box(Rect r, string text) { }
     }
 
     /// <summary>Records what OnDrawGizmos draws.</summary>
@@ -169,8 +109,6 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static void DrawLine(Vector3 from, Vector3 to) => drawn.Add(new Shape { kind = "Line", from = from, to = to, color = color });
         public static void DrawWireSphere(Vector3 center, float radius) => drawn.Add(new Shape { kind = "WireSphere", from = center, to = center, radius = radius, color = color });
-        public static void DrawSphere(Vector3 center, float radius) => drawn.Add(new Shape { kind = "Sphere", from = center, to = center, radius = radius, color = color });
-        public static void DrawWireCube(Vector3 center, Vector3 size) => drawn.Add(new Shape { kind = "WireCube", from = center, to = size, color = color });
     }
 
     /// <summary>A real HTTP GET; the scripts' hosts are pointed at 127.0.0.1:GAME_SERVER_PORT (default 8089), the server stand-in.</summary>

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(Object obj, float at)> pendingDestroy = new List<(Object, float)>();
         internal static string pendingLoad;
-        internal static int pendingLoadIndex = -1;
 
         internal static IEnumerable<MonoBehaviour> Scripts() =>
             objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray())
@@ -32,10 +31,9 @@ namespace UnityEngine
             }
             if (pendingLoad != null)
             {
-                foreach (var g in objects.Where(g => g.tr.parent == null && !g.keep).ToList()) g.DestroyNow();
+                foreach (var g in objects.Where(g => g.tr.parent == null).ToList()) g.DestroyNow();
                 pendingDestroy.Clear();
                 Application.loadedLevelName = pendingLoad;
-                Application.loadedLevel = pendingLoadIndex;
                 pendingLoad = null;
             }
         }

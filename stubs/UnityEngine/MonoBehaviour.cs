@@ -8,30 +8,10 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 
     /// <summary>A running coroutine: a stack of iterators (nested ones on top) and what the top one waits for.</summary>
@@ -76,8 +56,7 @@ namespace UnityEngine
                 catch (Exception ex) { Debug.LogException(ex); done = true; return; }
                 if (!more) { stack.Pop(); continue; }
                 var y = stack.Peek().Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction c0 && !c0.keepWaiting)) { stack.Push(nested); continue; }
-                if (y is CustomYieldInstruction) continue;
+                if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 waitFor = y;
                 if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
                 return;
@@ -91,7 +70,6 @@ namespace UnityEngine
         [EngineState] internal bool awoken, started;
         [EngineState] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
         public Coroutine StartCoroutine(string methodName, object value = null)
@@ -139,9 +117,6 @@ namespace UnityEngine
         }
 
         public void Invoke(string methodName, float time) => Begin(Delayed(methodName, time, -1), "invoke");
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Begin(Delayed(methodName, time, repeatRate), "invoke");
-        public void CancelInvoke() => StopCoroutine("invoke");
-        public bool IsInvoking(string methodName) => coroutines.Any(c => c.methodName == "invoke");
         IEnumerator Delayed(string methodName, float time, float repeat)
         {
             yield return new WaitForSeconds(time);

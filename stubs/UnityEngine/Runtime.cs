@@ -11,20 +11,15 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float timeSinceLevelLoad => time;
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime => deltaTime;
-        public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt; unscaledTime += dt;
-            deltaTime = dt * timeScale; time += deltaTime; frameCount++;
+            unscaledDeltaTime = dt;
+            deltaTime = dt * timeScale; time += deltaTime;
         }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
+        internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0; timeScale = 1; }
     }
 
     public enum KeyCode
@@ -34,11 +29,6 @@ namespace UnityEngine
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         UpArrow = 273, DownArrow, RightArrow, LeftArrow, LeftShift = 304, Mouse0 = 323, Mouse1, Mouse2
     }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public struct Touch
-    {
-        public int fingerId; public Vector2 position, deltaPosition; public TouchPhase phase; public int tapCount;
-    }
 
     public static class Input
     {
@@ -47,32 +37,18 @@ namespace UnityEngine
         static Vector3 mouse;
         public static Vector3 mousePosition => mouse;
         public static bool touchSupported => true;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount => click ? 1 : 0;
-        public static Touch GetTouch(int i) => new Touch { position = mouse, phase = TouchPhase.Began, tapCount = 1 };
-        public static Touch[] touches => click ? new[] { GetTouch(0) } : new Touch[0];
-        public static bool anyKeyDown => pressed.Count > 0 || click;
-        public static bool anyKey => anyKeyDown;
-        public static Vector3 acceleration => Vector3.zero;
 
         public static bool GetKeyDown(KeyCode k) => pressed.Contains(k);
         public static bool GetKey(KeyCode k) => pressed.Contains(k);
         public static bool GetKeyUp(KeyCode k) => pressed.Contains(k);
-        public static bool GetKeyDown(string k) => GetKeyDown(Parse(k));
-        public static bool GetKey(string k) => GetKey(Parse(k));
-        public static bool GetKeyUp(string k) => GetKeyUp(Parse(k));
-        static KeyCode Parse(string k) => Enum.TryParse<KeyCode>(k, true, out var code) ? code : KeyCode.None;
         // Clicks in successive frames are one press held down (a drag): down only on its first frame.
         public static bool GetMouseButtonDown(int b) => b == 0 && click && !wasClick;
         public static bool GetMouseButton(int b) => b == 0 && click;
         public static bool GetMouseButtonUp(int b) => b == 0 && click;
-        public static bool GetButtonDown(string name) => false;
-        public static bool GetButton(string name) => false;
         // Axes follow the arrow keys and WASD pressed this frame.
         public static float GetAxis(string name) =>
             name == "Horizontal" ? (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1 : 0) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1 : 0)
             : name == "Vertical" ? (GetKey(KeyCode.UpArrow) || GetKey(KeyCode.W) ? 1 : 0) - (GetKey(KeyCode.DownArrow) || GetKey(KeyCode.S) ? 1 : 0) : 0;
-        public static float GetAxisRaw(string name) => GetAxis(name);
 
         internal static void Press(KeyCode k) => nextPressed.Add(k);
         internal static void Click(Vector2 p) { nextClick = true; mouse = p; }
@@ -94,9 +70,7 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
@@ -116,10 +90,8 @@ namespace UnityEngine
         public static bool isWebPlayer => false;
         public static bool isPlaying => true;
         public static bool isQuitting { get; private set; }
-        public static int targetFrameRate { get; set; } = -1;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
         public static string loadedLevelName { get; internal set; } = "";
-        public static int loadedLevel { get; internal set; }
         public static string persistentDataPath
         {
             get
@@ -130,14 +102,12 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string dataPath => AppContext.BaseDirectory;
         public static void Quit() => isQuitting = true;
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
         public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
         public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
         public static AsyncOperation LoadLevelAsync(int index) => SceneManagement.SceneManager.LoadSceneAsync(index);
-        internal static void Reset() { loadedLevelName = ""; loadedLevel = 0; isQuitting = false; platform = RuntimePlatform.LinuxPlayer; }
+        internal static void Reset() { loadedLevelName = ""; isQuitting = false; platform = RuntimePlatform.LinuxPlayer; }
     }
 
     /// <summary>A scene load in progress: its progress grows each frame; when done the scene is loaded at the end of that frame.</summary>
@@ -147,14 +117,12 @@ namespace UnityEngine
         readonly Action complete;
         public float progress { get; private set; }
         public bool isDone { get; private set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         internal AsyncOperation(Action complete) { this.complete = complete; running.Add(this); }
         internal static void StepAll()
         {
             foreach (var op in running.ToList())
             {
-                op.progress = Math.Min(op.allowSceneActivation ? 1f : 0.9f, op.progress + 0.25f);
+                op.progress = Math.Min(1f, op.progress + 0.25f);
                 if (op.progress >= 1f) { op.isDone = true; running.Remove(op); op.complete(); }
             }
         }
@@ -164,34 +132,22 @@ namespace UnityEngine
     {
         public static void Log(object message) => Application.Logged(message?.ToString() ?? "Null", "", LogType.Log);
         public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Application.Logged(message?.ToString(), "", LogType.Warning);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Application.Logged(message?.ToString(), "", LogType.Error);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception ex) => Application.Logged(ex.GetType().Name + ": " + ex.Message, ex.StackTrace, LogType.Exception);
-        public static void DrawLine(Vector3 a, Vector3 b, Color color = default, float duration = 0) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color color = default, float duration = 0) { }
-        public static bool isDebugBuild => true;
     }
 
     public static class Screen
     {
         public static int width => 1280;
         public static int height => 720;
-        public static float dpi => 96;
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class SystemInfo
     {
         public static int graphicsShaderLevel => 30;
         public static int graphicsPixelFillrate => -1;
-        public static int systemMemorySize => 24 * 1024;
-        public static string deviceUniqueIdentifier => "stand-in-device";
-        public static string deviceModel => "stand-in";
     }
 
     public struct LayerMask
@@ -211,33 +167,20 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string name) => Array.IndexOf(layerNames, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < layerNames.Length ? layerNames[layer] : "";
         public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float h = 8) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name; public int buildIndex;
-    }
-
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel };
-        public static void LoadScene(string name) { UnityEngine.Scene.pendingLoad = name; UnityEngine.Scene.pendingLoadIndex = -1; }
-        public static void LoadScene(int index) { UnityEngine.Scene.pendingLoad = index.ToString(); UnityEngine.Scene.pendingLoadIndex = index; }
+        public static void LoadScene(string name) => UnityEngine.Scene.pendingLoad = name;
+        public static void LoadScene(int index) => LoadScene(index.ToString());
         public static AsyncOperation LoadSceneAsync(string name) => new AsyncOperation(() => LoadScene(name));
         public static AsyncOperation LoadSceneAsync(int index) => new AsyncOperation(() => LoadScene(index));
     }
