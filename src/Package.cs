@@ -45,7 +45,7 @@ public class Package : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider Col){
 		if (Col.tag == "PlayCol") {
-			UIControl.UIC.points += pointsC;
+			UIControl.UIC.AddPoints(pointsC);
 			WrapperSound();
 			weapUpgController.WUC.TakedPack();
 		}

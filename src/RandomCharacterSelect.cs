@@ -79,6 +79,7 @@ public class RandomCharacterSelect : MonoBehaviour {
 			for(int i = 0; i < ObjEsce.Length; i ++)
 				ObjEsce[i].SetActive(false);
 			activateplayers (1);
+			EG.drivers = 1;
 		}
 	}
 

@@ -501,6 +501,10 @@ public class UIControl : MonoBehaviour {
 
 		    SavePoints ();
 
+	    } else if (pos > 2 && chart == 7) {
+		    CarRunTime = true;
+		    SavePoints ();
+		    WrapperEndGame ();
 	    }
 
 
@@ -513,6 +517,7 @@ public class UIControl : MonoBehaviour {
 		int eps = PlayerPrefs.GetInt (difficultys + "" + levels);
 
 		pointst.text = points.ToString ();
+		StartCoroutine(sendpointsUser());
 		if (eps == 0) {
 			int p = PlayerPrefs.GetInt ("Points");
 			p = p + points;

@@ -49,7 +49,7 @@ public class coin : MonoBehaviour {
     {
         if (Col.tag == "PlayCol")
         {
-            UIControl.UIC.points += pointsC;
+            UIControl.UIC.AddPoints(pointsC);
             WrapperSound();
         }
         else if (Col.tag == "OppCol") {

@@ -155,6 +155,8 @@ public class RaceTests : SceneTest
     [Fact]
     public void LastLapEndsEveryRacerByPlaceWithPauseInTheScene()
     {
+        using var server = GameServer.Start(GameServer.PortFromEnvironment());
+        PlayerPrefs.SetString("User", "Hugo");
         Race("Race");
         Run(9.2f);
         var ais = ui.Car1;
@@ -174,6 +176,7 @@ public class RaceTests : SceneTest
         Assert.Equal((900, 900, 900), (ui.points, PlayerPrefs.GetInt("easy1"), PlayerPrefs.GetInt("Points")));
         Run(2.6f);
         Assert.True(!ui.PodMSj.gameObject.activeSelf && ui.finalTime.gameObject.activeSelf && ui.fTimeNextBtn.activeSelf && !ui.runTime);
+        Assert.StartsWith("Hugo|1105|Ana|950|", GameServer.Reply("getpoints.php", ""));   // the score sent, ranked
         ui.WrapperNext(); Run(0.6f);
         Assert.True(ui.finalpoints.gameObject.activeSelf && !ui.finalTime.gameObject.activeSelf);
         ui.WrapperNextS(); Run(0.6f);
@@ -220,7 +223,7 @@ public class RaceTests : SceneTest
         Run(0.3f);
         Assert.False(coins[0]);
         foreach (var p in packs) p.SendMessage("OnTriggerEnter", playCol);
-        Assert.Equal(10 + 3 * 20, ui.points);
+        Assert.Equal(("70", 70), (ui.pointTex.text, ui.points));
         pc.WrapperReset();
         Assert.Single(Enumerable.Range(0, 10), i => PlayerPrefs.GetString("SelectedWeapon" + i) == "Yes");
         Run(0.6f);
@@ -250,7 +253,7 @@ public class RaceTests : SceneTest
     [InlineData(3, 7, "Bronze", 200 + 100)]    // up to 6 s late
     [InlineData(1, 10, "Gold", 800 + 0)]       // up to 9 s late
     [InlineData(1, 13, "Gold", 800)]           // later: no time bonus
-    [InlineData(4, 1, "", 0)]                  // 4th: no medal, nothing saved
+    [InlineData(4, 1, "", 0)]                  // 4th: no medal, no place points
     public void PointsFollowThePlaceAndTheTime(int place, int seconds, string medal, int points)
     {
         Race("Race");
@@ -258,6 +261,8 @@ public class RaceTests : SceneTest
         Assert.Equal("00:" + seconds.ToString("00"), ui.timeTxt.text);
         ui.EndChargame(place - 1, 7);
         Assert.Equal((medal, points, points), (PlayerPrefs.GetString("M_Easy1"), ui.points, PlayerPrefs.GetInt("Points")));
+        Run(3f);
+        Assert.True(ui.finalTime.gameObject.activeSelf && ui.finalTimeText.text != "");
     }
 
     [Theory]
@@ -292,6 +297,7 @@ public class RaceTests : SceneTest
         if (best >= 0) { PlayerPrefs.SetInt("BeastTimeM", 0); PlayerPrefs.SetInt("BeastTimeS", best); }
         Run(9.2f);
         Cross(player);
+        if (mode == "Clock") for (int i = 0; i < 2; i++) Cross(ui.Car1[0].GetComponent<Collider>());   // the opponent finishes first
         Run(3f);
         Cross(player);                                            // Clock: the second crossing ends it
         Assert.Equal(mode == "Clock", ui.finalTimeText.text == "00:03" && ui.finalTime.gameObject.activeSelf && ui.fTimeAgainBtn.activeSelf && !ui.fTimeNextBtn.activeSelf && !vc.CanMove);

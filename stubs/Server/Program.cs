@@ -67,15 +67,28 @@ public static class GameServer
     {
         switch (path.Substring(path.LastIndexOf('/') + 1))
         {
-            case "getpoints.php": return Join(Points.SelectMany(r => r));
+            case "getpoints.php": lock (Points) return Join(Points.OrderByDescending(r => int.Parse(r[1])).SelectMany(r => r));
             case "getnotifications.php": return Join(Notes.SelectMany(r => r));
             case "getnotid.php": return Join(Notes.Select(r => r[0]));
             case "addcount.php" when Android(query): Interlocked.Increment(ref played); return "ok";
             case "addscan.php" when Android(query): Interlocked.Increment(ref scanned); return "ok";
-            case "pointsbyuser.php":
+            case "pointsbyuser.php": AddPoints(query); goto case "pointsbyfbid.php";
             case "pointsbyfbid.php": Interlocked.Increment(ref pointsSent); return "ok";
             case "counts.php": return $"played|{Played}|scanned|{Scanned}|points|{PointsSent}";
             default: return null;
+        }
+    }
+
+    // pointsbyuser.php?user=U&point=P: adds P to U's row, or a new row for U.
+    static void AddPoints(string query)
+    {
+        var q = query.TrimStart('?').Split('&').Select(kv => kv.Split('=', 2)).Where(kv => kv.Length == 2)
+            .ToDictionary(kv => kv[0], kv => WebUtility.UrlDecode(kv[1]));
+        lock (Points)
+        {
+            var row = Points.Find(r => r[0] == q["user"]);
+            if (row == null) Points.Add(row = new[] { q["user"], "0" });
+            row[1] = (int.Parse(row[1]) + int.Parse(q["point"])).ToString();
         }
     }
 
