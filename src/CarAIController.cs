@@ -255,6 +255,8 @@ public class CarAIController : MonoBehaviour
         Arms[0].GetComponent<BulletRoad>().AuxGO = AuxGo;
         Arms[0].GetComponent<BulletRoad>().offset = 3;
         Arms[0].GetComponent<BulletRoad>().S = S;
+        Arms[0].GetComponent<BulletRoad>().Target = null;
+        Arms[0].GetComponent<BulletRoad>().Target2 = null;
 
         if (poscar == 1)
         {
@@ -314,35 +316,35 @@ public class CarAIController : MonoBehaviour
                 go.SetActive(true);
                 Physics.IgnoreCollision(Col_c.GetComponent<Collider>(), go.GetComponent<Collider>());
         }
-        else if (CC[1].poscar - poscar == -1)
+        else if (CC.Length > 1 && CC[1].poscar - poscar == -1)
         {
             Arms[6].GetComponent<EffectSettings>().Target = CC[1].Car.gameObject;
             var go = (GameObject)Instantiate(Arms[6], new Vector3(CC[1].Car.position.x, CC[1].Car.position.y + 5, CC[1].Car.position.z), CC[1].Car.rotation);
                 go.SetActive(true);
                 Physics.IgnoreCollision(Col_c.GetComponent<Collider>(), go.GetComponent<Collider>());
         }
-        else if (CC[2].poscar - poscar == -1)
+        else if (CC.Length > 2 && CC[2].poscar - poscar == -1)
         {
             Arms[6].GetComponent<EffectSettings>().Target = CC[2].Car.gameObject;
             var go = (GameObject)Instantiate(Arms[6], new Vector3(CC[2].Car.position.x, CC[2].Car.position.y + 5, CC[2].Car.position.z), CC[2].Car.rotation);
                 go.SetActive(true);
                 Physics.IgnoreCollision(Col_c.GetComponent<Collider>(), go.GetComponent<Collider>());
         }
-        else if (CC[3].poscar - poscar == -1)
+        else if (CC.Length > 3 && CC[3].poscar - poscar == -1)
         {
             Arms[6].GetComponent<EffectSettings>().Target = CC[3].Car.gameObject;
             var go = (GameObject)Instantiate(Arms[6], new Vector3(CC[3].Car.position.x, CC[3].Car.position.y + 5, CC[3].Car.position.z), CC[3].Car.rotation);
                 go.SetActive(true);
                 Physics.IgnoreCollision(Col_c.GetComponent<Collider>(), go.GetComponent<Collider>());
         }
-        else if (CC[4].poscar - poscar == -1)
+        else if (CC.Length > 4 && CC[4].poscar - poscar == -1)
         {
             Arms[6].GetComponent<EffectSettings>().Target = CC[4].Car.gameObject;
             var go = (GameObject)Instantiate(Arms[6], new Vector3(CC[4].Car.position.x, CC[4].Car.position.y + 5, CC[4].Car.position.z), CC[4].Car.rotation);
                 go.SetActive(true);
                 Physics.IgnoreCollision(Col_c.GetComponent<Collider>(), go.GetComponent<Collider>());
         }
-        else if (CC[5].poscar - poscar == -1)
+        else if (CC.Length > 5 && CC[5].poscar - poscar == -1)
         {
             Arms[6].GetComponent<EffectSettings>().Target = CC[5].Car.gameObject;
             var go = (GameObject)Instantiate(Arms[6], new Vector3(CC[5].Car.position.x, CC[5].Car.position.y + 5, CC[5].Car.position.z), CC[5].Car.rotation);

@@ -76,10 +76,14 @@ public class CarControllerPlayer : MonoBehaviour {
 		Driver.SetBool ("Jump", false);
 	}
 
-	// The car takes off from a jump (JumpCollider): its air time counts from now.
+	// The car takes off from a jump (JumpCollider): its air time counts from now, and wings chosen in the garage fly once.
 	public void OnAir(){
 		onAir = true;
 		airStart = Time.time;
+		if (wings && wings.flyo) {
+			wings.flyo = false;
+			wings.SetUpgrade (1, this);
+		}
 	}
 
 	public void WrapperWaitReset(){

@@ -65,6 +65,8 @@ public class IceCube : MonoBehaviour {
 		int rnd =0;
 		PCB = wave.GetComponent<BulletRoad>();
 		bool enter = false;
+		PCB.Target = null;
+		PCB.Target2 = null;
 		if(p || CarControllerPlayer.CCP.isInDamage){
 			for(int i = 0;i < CC.Length;i++){
 				if(C_C.gameObject.GetComponentInChildren<CarControllerPlayer>().poscar > CC[i].poscar){
@@ -106,6 +108,8 @@ public class IceCube : MonoBehaviour {
 		int rnd =0;
 		PCB = RayR.GetComponent<BulletRoad>();
 		bool enter = false;
+		PCB.Target = null;
+		PCB.Target2 = null;
 		if(p || CarControllerPlayer.CCP.isInDamage){
 
 		for(int i = 0;i < CC.Length;i++){

@@ -48,6 +48,9 @@ public class Package : MonoBehaviour {
 			UIControl.UIC.AddPoints(pointsC);
 			WrapperSound();
 			weapUpgController.WUC.TakedPack();
+		} else if (Col.tag == "OppCol") {
+			Col.GetComponent<colliderController>().CC.GetComponentInChildren<CarAIController>().activearmO();
+			WrapperSound();
 		}
 	}
 }

@@ -135,8 +135,11 @@ public class WeaponsTests : SceneTest
         PlayerPrefs.SetString("SelectedUpgrade1", "Yes");   // 2: the spoiler, at load
         PlayerPrefs.SetString("SelectedUpgrade3", "Yes");   // 4: the muffle, on use
         PlayerPrefs.SetString("SelectedWeapon8", "Yes");    // the bullet, held as the canon
+        PlayerPrefs.SetString("SelectedUpgrade0", "Yes");   // 1: the wings, at the first jump
         var leader = AI(100, 1); var p = Player(0, 2); var w = Wuc(); float top = p.C_C.topSpeed;
         Host.Run(0.6f);
+        p.OnAir(); p.OnAir(); Host.Step();
+        Assert.Equal((false, true, 1), (setSelectedCar.SSC.flyo, p.usingWings, setSelectedCar.SSC.actualUpObj[1].obj.Count));
         Assert.Equal(new[] { "Blocked", "No", "No", "No" }, Prefs("StatusUpgrade1", "SelectedUpgrade1", "SelectedUpgrade3", "SelectedWeapon8"));
         Assert.NotEqual("", PlayerPrefs.GetString("UpgradeTime1"));
         Assert.Equal((top * 1.1f, "u4", "2"), (p.C_C.topSpeed, w.iconImg.sprite.name, w.usesTxt.text));
@@ -248,7 +251,9 @@ public class WeaponsTests : SceneTest
         int seed = 0;
         do UnityEngine.Random.InitState(++seed); while (UnityEngine.Random.Range(0, 10) != 0);   // 0: the bullet
         UnityEngine.Random.InitState(seed);
-        Host.Step(); ai.activearmO(); Host.Run(5);
+        var pack = Make("pack", null, typeof(Package), typeof(BoxCollider), typeof(MeshRenderer), typeof(AudioSource)).GetComponent<Package>();
+        pack.soundObj = pack.GetComponent<AudioSource>();
+        Host.Step(); pack.SendMessage("OnTriggerEnter", Col(ai)); Host.Run(5);   // the opponent takes a package
         Assert.Null(Find("bullet(Clone)"));
         p.C_C.transform.position = new Vector3(0, 0, 120);
         Col(p).GetComponent<colliderController>().S.rank = p.poscar = 1; ai.S.rank = 2;
@@ -262,6 +267,8 @@ public class WeaponsTests : SceneTest
         Assert.InRange(p.C_C.transform.eulerAngles.y, 150f, 210f);
         Host.Run(1.6f);
         Assert.Equal((true, false, true), (p.C_C.controllable, p.isInDamage, bullet == null));
+        ai.S.rank = 1; Host.Step(); ai.shootbullet();                                  // leading now: the shot runs ahead
+        Assert.Null(Find("bullet(Clone)").GetComponent<BulletRoad>().Target2);
     }
 
     [Fact]
@@ -305,6 +312,8 @@ public class WeaponsTests : SceneTest
         Assert.Equal((false, true), (Rb(frozen).isKinematic, frozen.controllable));
         Host.Run(1f);
         Assert.Equal((false, true), (beam.shadow == hit.GetComponent<Renderer>().sharedMaterial, ray == null));
+        p.ICube.GetComponent<IceCube>().RayRg(false); Host.Step();                    // an opponent's ray, at the player
+        Assert.True(Find("ray(Clone)").GetComponent<BulletRoad>() is { Target: null } r && r.Target2 == p);
     }
 
     [Fact]
@@ -322,6 +331,9 @@ public class WeaponsTests : SceneTest
         Assert.Equal((false, bolt.GetComponent<ThunderIm>().burn, true), (car.controllable, car.GetComponent<Renderer>().sharedMaterial, ui.electrify.gameObject.activeSelf));
         Host.Run(3.1f);
         Assert.Equal((true, true), (car.controllable, bolt == null));
+        var leader = race.CC[0]; leader.Arms = Arms(); Host.Step();
+        leader.shootThunder(); Host.Step();                                           // nobody just ahead of the leader
+        Assert.Null(Find("thunder(Clone)"));
     }
 
     [Fact]
