@@ -291,7 +291,7 @@ public class ControlUI : MonoBehaviour {
 			PlayerPrefs.SetString("Genre", "Male");
 			mAvatar.SetActive(false);
 		}
-		else{ 
+		else if(fAvatar.activeInHierarchy){
 			PlayerPrefs.SetString("Genre", "Female");
 			fAvatar.SetActive(false);
 		}

@@ -1019,7 +1019,7 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.wings.localPosition;
                 go.transform.localRotation = inCar.wings.localRotation;
                 go.transform.localScale = inCar.wings.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 2)
             {
@@ -1029,7 +1029,7 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.spoiler.localPosition;
                 go.transform.localRotation = inCar.spoiler.localRotation;
                 go.transform.localScale = inCar.spoiler.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 3)
             {
@@ -1039,7 +1039,7 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.trainBumper.localPosition;
                 go.transform.localRotation = inCar.trainBumper.localRotation;
                 go.transform.localScale = inCar.trainBumper.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 4)
             {
@@ -1054,7 +1054,7 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.muffle.localPosition;
                 go.transform.localRotation = inCar.muffle.localRotation;
                 go.transform.localScale = inCar.muffle.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 5)
             {
@@ -1064,7 +1064,7 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.electricArmor.localPosition;
                 go.transform.localRotation = inCar.electricArmor.localRotation;
                 go.transform.localScale = inCar.electricArmor.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 6)
             {
@@ -1074,7 +1074,7 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.armor.localPosition;
                 go.transform.localRotation = inCar.armor.localRotation;
                 go.transform.localScale = inCar.armor.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 7)
             {
@@ -1084,13 +1084,13 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.engine.localPosition;
                 go.transform.localRotation = inCar.engine.localRotation;
                 go.transform.localScale = inCar.engine.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 8)
             {
                 //nitro
                 Transform go = Instantiate(upgrades[index], inViewCar.position, inViewCar.rotation) as Transform;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
                 ParticleSystem[] p = go.GetComponentsInChildren<ParticleSystem>();
                 for (int k = 0; k < p.Length; k++)
                 {
@@ -1102,7 +1102,7 @@ public class garageController : MonoBehaviour {
                     go.GetComponent<nitro>().parts[k].localPosition = inCar.nitro[k].localPosition;
                     go.GetComponent<nitro>().parts[k].localRotation = inCar.nitro[k].localRotation;
                     go.GetComponent<nitro>().parts[k].localScale = inCar.nitro[k].localScale;
-                    actualUpObj[indexU].obj.Add(go.GetComponent<nitro>().parts[k]);
+                    actualUpObj[i].obj.Add(go.GetComponent<nitro>().parts[k]);
                 }
             }
             else if (index == 9)
@@ -1118,20 +1118,20 @@ public class garageController : MonoBehaviour {
                 go.transform.localPosition = inCar.rocket.localPosition;
                 go.transform.localRotation = inCar.rocket.localRotation;
                 go.transform.localScale = inCar.rocket.localScale;
-                actualUpObj[indexU].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
             }
             else if (index == 10)
             {
                 //spikeWheels
                 Transform go = Instantiate(upgrades[index], inViewCar.position, inViewCar.rotation) as Transform;
-                actualUpObj[index].obj.Add(go);
+                actualUpObj[i].obj.Add(go);
                 for (int k = 0; k < inCar.spikeWheels.Length; k++)
                 {
                     go.GetComponent<spikeWheels>().wheels[k].parent = inCar.spikeWheels[k].parent;
                     go.GetComponent<spikeWheels>().wheels[k].localPosition = inCar.spikeWheels[k].localPosition;
                     go.GetComponent<spikeWheels>().wheels[k].localRotation = inCar.spikeWheels[k].localRotation;
                     go.GetComponent<spikeWheels>().wheels[k].localScale = inCar.spikeWheels[k].localScale;
-                    actualUpObj[indexU].obj.Add(go.GetComponent<spikeWheels>().wheels[k]);
+                    actualUpObj[i].obj.Add(go.GetComponent<spikeWheels>().wheels[k]);
                 }
             }
         }

@@ -143,13 +143,14 @@ public class FrontEndTests : SceneTest
 		ui.WrapperShowLogin(false);
 		Host.Run(0.6f);
 		Assert.False(ui.gcLogin.gameObject.activeSelf || Userdata.UD.avatar.activeSelf);
-		ui.WrapperMap(true); // saves the (female) avatar
+		ui.mAvatar.SetActive(true); // as the avatar part shows it
+		ui.WrapperMap(true); // saves the male avatar and hides it
 		Host.Run(2.1f);
 		Assert.True(ui.Map.gameObject.activeSelf && ui.mapParticles.activeSelf && !ui.Menu.gameObject.activeSelf);
-		ui.WrapperBack();
+		ui.WrapperMap(false); // saves again, with no avatar shown
 		Host.Run(2.1f);
-		Assert.False(ui.Map.gameObject.activeSelf || ui.mapParticles.activeSelf);
-		Assert.True(ui.Menu.gameObject.activeSelf && ui.fAvatar.activeSelf && ui.continueBtn.activeSelf);
+		Assert.False(ui.Map.gameObject.activeSelf || ui.mapParticles.activeSelf || ui.fAvatar.activeSelf);
+		Assert.True(ui.Menu.gameObject.activeSelf && ui.mAvatar.activeSelf && ui.continueBtn.activeSelf && PlayerPrefs.GetString("Genre") == "Male");
 	}
 
 	[Theory]
@@ -230,16 +231,19 @@ public class FrontEndTests : SceneTest
 	}
 
 	[Fact]
-	public void WeaponGalleryCyclesOnlyWhenActiveAndWrapsBackToTheLast()
+	public void WeaponAndArmorGalleriesCycleOnlyWhenActiveAndWrapBackToTheLast()
 	{
+		PlayerPrefs.SetString("allArmorName2_State", "Seen");
 		var g = Wire(Make<weaponGallery>(), null);
+		var a = Wire(Make<armorGallery>(), null);
 		Host.Step();
-		g.ChangeWeapon(true);
-		Assert.Null(g.imageWeapon.sprite); // not active yet
-		g.SetRange();
-		g.ChangeWeapon(false);
+		g.ChangeWeapon(true); a.ChangeArmor(true);
+		Assert.Null(g.imageWeapon.sprite ?? a.imageArmor.sprite); // not active yet
+		g.SetRange(); a.SetRange();
+		g.ChangeWeapon(false); a.ChangeArmor(false);
 		Assert.Same(g.allWeapon[2], g.imageWeapon.sprite);
 		Assert.Equal("??????????", g.textName.text);
+		Assert.Equal((a.allArmor[2], "allArmorName2", false), (a.imageArmor.sprite, a.textName.text, a.blockObj.activeSelf));
 	}
 
 	static selectLevel Levels(string easy1, string medium1, string easy2 = "")
@@ -386,6 +390,7 @@ public class FrontEndTests : SceneTest
 			var car = Make("car" + i, null, typeof(Rigidbody), typeof(Car_Controller), typeof(ConfigCar));
 			Make<CarControllerPlayer>("body", car.transform);
 			car.GetComponent<ConfigCar>().wings = Make("wings", car.transform).transform;
+			car.GetComponent<ConfigCar>().spoiler = Make("spoiler", car.transform).transform;
 			return Prefab(car);
 		}).ToList();
 		g.upgrades = new List<Transform> { null, Prefab(Make("Alas")), Prefab(Make("Aleron")) };
@@ -427,24 +432,29 @@ public class FrontEndTests : SceneTest
 	public void GarageListsOwnedAndScannedItemsAndSavesTheChosenSet()
 	{
 		foreach (var kv in new[] { "FirtTimeGarage=Ready", "StatusCar0=PowerOff", "StatusCar1=Blocked", "StatusCar2=PowerOn",
-			"StatusUpgrade0=Scanned", "StatusUpgrade1=Blocked", "StatusWeapon1=Scanned" })
+			"StatusUpgrade0=Scanned", "StatusUpgrade1=Scanned", "StatusWeapon1=Scanned" })
 			PlayerPrefs.SetString(kv.Split('=')[0], kv.Split('=')[1]);
 		Loader();
 		var g = Garage(3);
-		Assert.Equal("carsName0 carsName2|1|1", string.Join(" ", g.selectedCarsName) + "|" + g.badgeTxtA.text + "|" + g.badgeTxtB.text);
+		Assert.Equal("carsName0 carsName2|2|1", string.Join(" ", g.selectedCarsName) + "|" + g.badgeTxtA.text + "|" + g.badgeTxtB.text);
 		g.WrapperMove("right");
 		Host.Run(1.1f);
 		Assert.True(g.textPanelIns.text == "Vehículo: carsName2" && !GameObject.Find("car0(Clone)"));
 		g.WrapperSelectOpt(0); // upgrades: upgrades[1] on the car
 		Assert.Equal("Upgrade|Vehículos|2", g.opt + "|" + g.optionA.text + "|" + g.badgeTxtA.text);
 		Assert.Same(GameObject.Find("car2(Clone)").transform, GameObject.Find("Alas(Clone)").transform.parent);
+		g.WrapperMove("right");
 		g.WrapperSetEquip();
-		Assert.Equal("upgradesName1 equipada|Desequipar", g.textPanelIns.text + "|" + g.equipTxt.text);
+		Assert.Equal("upgradesName2 equipada|Desequipar", g.textPanelIns.text + "|" + g.equipTxt.text);
+		g.WrapperMove("left"); g.WrapperSelectOpt(0); g.WrapperMove("right"); // back to the cars, the next car
+		Host.Run(1.1f);
+		g.WrapperSelectOpt(0); Host.Step(); // the upgrades again: the equipped spoiler stays on the new car
+		Assert.Same(GameObject.Find("car0(Clone)").transform, GameObject.Find("Aleron(Clone)").transform.parent);
 		g.WrapperSelectOpt(1); // weapons
 		Assert.Equal("Weapon|Mejoras|weaponsName1", g.opt + "|" + g.optionB.text + "|" + g.selectedName.text);
 		g.WrapperSaveSet();
 		Assert.Equal("selectMode", LoadedAfter(1));
-		Assert.Equal("2|Yes|No", Prefs("SelectedCar", "SelectedUpgrade0", "SelectedWeapon1"));
+		Assert.Equal("0|Yes|No", Prefs("SelectedCar", "SelectedUpgrade1", "SelectedWeapon1"));
 	}
 }
 
