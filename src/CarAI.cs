@@ -46,4 +46,16 @@ public class CarAI : MonoBehaviour {
 		car.steerInput = Mathf.Clamp (Mathf.Atan2 (local.x, local.z) * Mathf.Rad2Deg / 30f, -1f, 1f);
 		car.motorInput = 1;
 	}
+
+	// Put back on the track (RaceManager.RespawnRacer): the lane point to steer to is again the nearest one ahead.
+	void Respawned () {
+		float best = float.MaxValue;
+		for (int i = 0; i < points.Length; i++) {
+			float d = Vector3.Distance (transform.position, points [i].position);
+			if (d < best && transform.InverseTransformPoint (points [i].position).z > 0) {
+				best = d;
+				next = i;
+			}
+		}
+	}
 }

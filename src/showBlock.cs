@@ -81,7 +81,7 @@ public class showBlock : MonoBehaviour
     {
         if (p)
         {
-            if ((type == "Car" && carState[ind] == "Blocked") || (type == "Upgrade" && upgradeState[ind] == "Blocked") || (type == "Weapon" && weaponState[ind] == "Blocked"))
+            if (PlayerPrefs.GetString("Status" + type + ind) == "Blocked")
             {
                 int leftTime = CheckBlocked(type, ind);
                 if (leftTime > 0)

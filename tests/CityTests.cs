@@ -194,13 +194,14 @@ public class CityTests : SceneTest, System.IDisposable
     [Fact]
     public void HomeAppliesItsLevelsAndGivesTheLeapCosts()
     {
+        var gc = City();
         var home = Make<HomeController>("Home");
+        gc.sceneCon.homes = new[] { home };
         home.protectCosts = new[] { "0,0,1", "100,25,1.5", "250,50,2", "500,100,3" };
         home.maintainCosts = new[] { "0,10,1", "50,40,1", "120,70.5,1", "300,100,1" };
         home.protectLevel = -2;
         home.maintainPercent = 75;
-        home.init();
-        home.startup();
+        Host.Step();                                                                      // the scene starts its homes
         Assert.Equal((0, 0), (home.protect.level, home.protect.percent));
         Assert.Equal(0, home.protectLevel);                                               // written back, kept to 0..3
         Assert.Equal((2, 70, 70), (home.maintain.level, home.maintain.percent, home.maintainPercent));

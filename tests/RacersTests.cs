@@ -161,6 +161,9 @@ public class RacersTests : SceneTest
         Host.Step(); Host.Step();
         Assert.Equal((50f, 1f, ai.Driver), (ai.CCAI.topSpeed, ai.CCAI.motorInput, brain.Driver));
         Assert.InRange(ai.CCAI.steerInput, 0.3f, 1); // point 0 lies to the right
+        for (int i = 0; i < 300 && (ai.Car.position - points[0].position).magnitude >= 5; i++) Host.Step();
+        RaceManager.instance.RespawnRacer(ai.Car, nodes[4], 0); Host.Step(); // put back behind point 0, it steers to it again
+        Assert.InRange(ai.CCAI.steerInput, 0.5f, 1);
         float[] nearest = { 1e9f, 1e9f };
         for (int i = 0; i < 600 && nearest[1] >= 5; i++)
         {

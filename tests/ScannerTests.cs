@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Vuforia;
@@ -8,8 +7,12 @@ using Xunit;
 
 /// <summary>The AR card scanner scene: cards seen by Vuforia (the host sets a trackable's status).</summary>
 [Collection("server")]
-public class ScannerTests : SceneTest
+public class ScannerTests : SceneTest, IDisposable
 {
+	// A scan sends its count (addCount): frames are stepped until it is answered, so no test leaves a request behind.
+	static void Sent() { for (int i = 0; i < 10 && addCount.AC && addCount.AC.sending; i++) Host.Step(); }
+	public new void Dispose() { Sent(); base.Dispose(); }
+
 	showBlock sb;
 	ajustCarPos acp;
 	ARSet ar;
@@ -92,7 +95,8 @@ public class ScannerTests : SceneTest
 		Assert.Equal("Escaneaste Nitro", ar.scannedTxt.text);
 		Assert.True(ar.UG.isPlaying);
 		Assert.True(ar.winSelected.gameObject.activeSelf);
-		Assert.True(SpinWait.SpinUntil(() => GameServer.Scanned == 1, 5000));
+		Sent();
+		Assert.Equal(1, GameServer.Scanned);
 		Host.Run(2.6f);
 		Assert.False(ar.winSelected.gameObject.activeSelf);
 
@@ -197,6 +201,8 @@ public class ScannerTests : SceneTest
 		Assert.Equal("Ya escaneaste este logo", ar.logoTxt.text);
 		Host.Run(2.1f);
 		Assert.False(ar.logoPanel.gameObject.activeSelf);
+		Card("Weapon", 0).SetStatus(TrackableBehaviour.Status.DETECTED);   // blocked before the logos: scanned now
+		Assert.Equal(("Scanned", "Escaneaste Misil"), (PlayerPrefs.GetString("StatusWeapon0"), ar.scannedTxt.text));
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Small working replacement of the third-party racing kit's race manager (the kit is not available here):
 // holds the race path and the AI racers (CC, handed over by CarPositionSystem), ranks every racer with a
-// Statistics each frame along the path (most nodes passed first, then nearest to its next node), and respawns racers.
+// Statistics each frame along the path (most nodes passed first, then nearest to its next node), and respawns racers
+// (the racer then gets the message Respawned).
 using UnityEngine;
 using System.Collections;
 using System.Linq;
@@ -45,5 +46,6 @@ public class RaceManager : MonoBehaviour
             body.velocity = Vector3.zero;
             body.angularVelocity = Vector3.zero;
         }
+        racer.SendMessage("Respawned", null, SendMessageOptions.DontRequireReceiver);
     }
 }
