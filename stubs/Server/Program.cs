@@ -82,8 +82,7 @@ public static class GameServer
     // pointsbyuser.php?user=U&point=P: adds P to U's row, or a new row for U.
     static void AddPoints(string query)
     {
-        var q = query.TrimStart('?').Split('&').Select(kv => kv.Split('=', 2)).Where(kv => kv.Length == 2)
-            .ToDictionary(kv => kv[0], kv => WebUtility.UrlDecode(kv[1]));
+        var q = System.Web.HttpUtility.ParseQueryString(query);
         lock (Points)
         {
             var row = Points.Find(r => r[0] == q["user"]);
