@@ -20,8 +20,7 @@ public class Ball : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider Col){
-		// Trigger and collision contacts both start implad, and each contact starts its own
-		// coroutine.
+		// Trigger and collision contacts both start implad; a car already held is left alone.
 		if (Col.tag == "OppCol") {
 			StartCoroutine(implad(Col));
 		}
@@ -65,6 +64,9 @@ public class Ball : MonoBehaviour {
 	IEnumerator implad(Collider Col){
 		// The hit collider needs a colliderController whose CC is the car to disable.
 		Car_Controller ccAI=Col.GetComponent<colliderController>().CC;
+		// A second hit while the car is held would save the flattened scale and restore it last.
+		if (!ccAI.controllable)
+			yield break;
 		ccAI.GetComponentInChildren<CarAIController> ().WrapperSoundHit();
 		Vector3 actualScale=ccAI.transform.localScale;
 		ccAI.GetComponent<Rigidbody> ().isKinematic = true;

@@ -21,7 +21,7 @@ public class Brezze : MonoBehaviour
         if (Coll.tag == "OppCol" && !player)
         {
             // Hidden rather than destroyed, since destroying this object would stop the coroutine
-            // before the car is released.
+            // before the car is released; the item and its ice go once it is.
             GetComponent<Collider>().enabled = false;//Desactivo Collider
             GetComponent<Renderer>().enabled = false;//Desactivo Renderer
             StartCoroutine(FrozenAI(Coll.gameObject));
@@ -70,7 +70,8 @@ public class Brezze : MonoBehaviour
         yield return new WaitForSeconds(3f);
         ccAI.GetComponent<Rigidbody>().isKinematic = false;
         ccAI.controllable = true;
-        
+        Destroy(IE);
+        Destroy(transform.parent.gameObject);
     }
 
     IEnumerator FrozenPl(GameObject AI)
@@ -88,5 +89,7 @@ public class Brezze : MonoBehaviour
         C_C.controllable = true;
         // isInDamage is cleared together with control, after the full 3 s.
         C_C.GetComponentInChildren<CarControllerPlayer>().isInDamage = false;
+        Destroy(IE);
+        Destroy(transform.parent.gameObject);
     }
 }

@@ -398,6 +398,7 @@ public class CarAIController : MonoBehaviour
             allAS[i].Stop();
             allAS[i].enabled = false;
         }
+        Destroy(bb, 3);
     }
     public void actHamm()
     {
@@ -417,6 +418,7 @@ public class CarAIController : MonoBehaviour
         hm.GetComponent<Animator>().enabled = false;
         hm.GetComponentInChildren<Collider>().enabled = false;
         hm.GetComponentInChildren<Renderer>().enabled = false;
+        Destroy(hm, 3);
     }
     IEnumerator SIZE(GameObject HM)
     {

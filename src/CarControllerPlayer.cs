@@ -138,7 +138,7 @@ public class CarControllerPlayer : MonoBehaviour {
 		go.SetActive (true);
 	}
 
-	// The bowling ball rolls ahead along the road and is put out after 7 s.
+	// The bowling ball rolls ahead along the road, is put out after 7 s and goes 3 s later.
 	public void sendbole(){
 		if (!ballAux)
 			ballAux = new GameObject ("BallGoAux(" + gameObject.name + ")");
@@ -161,9 +161,10 @@ public class CarControllerPlayer : MonoBehaviour {
 			a.Stop ();
 			a.enabled = false;
 		}
+		Destroy (bb, 3);
 	}
 
-	// The hammer grows on the car, turns to the closest other car and smashes, shrinks, and is put out after 20 s.
+	// The hammer grows on the car, turns to the closest other car and smashes, shrinks, is put out after 20 s and goes 3 s later.
 	public void actHamm(){
 		var go = (GameObject)Instantiate (Arms [5], HP.position, HP.rotation);
 		go.transform.parent = transform;
@@ -182,6 +183,7 @@ public class CarControllerPlayer : MonoBehaviour {
 		hm.GetComponent<Animator> ().enabled = false;
 		hm.GetComponentInChildren<Collider> ().enabled = false;
 		hm.GetComponentInChildren<Renderer> ().enabled = false;
+		Destroy (hm, 3);
 	}
 
 	IEnumerator SizeHammer(float from, float to, Transform hm){

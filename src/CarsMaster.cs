@@ -16,7 +16,8 @@ public class CarsMaster
 
 	public static void init()
 	{
-		ccon = GameObject.Find("Game").GetComponent<CarsController>();
+		GameObject game = GameObject.Find("Game");
+		ccon = game != null ? game.GetComponent<CarsController>() : null;
 		if (ccon == null) {
 			Debug.LogError("CarsMaster.init() CarsController not found");
 		}

@@ -218,11 +218,11 @@ public class ControlUI : MonoBehaviour {
 			indexColorHair = allColorHair - 1;
 		}
 		
-		for (int i = 0;i < mHair.Length; i++) {
+		for (int i = 0;i < mHair.Length && indexColorHair < mHairColor.Length; i++) {
 			mHair[i].GetComponent<Renderer>().material.color = mHairColor[indexColorHair];
 		}
 		
-		for (int i = 0;i < fHair.Length; i++) {
+		for (int i = 0;i < fHair.Length && indexColorHair < fHairColor.Length; i++) {
 			fHair[i].GetComponent<Renderer>().material.color = fHairColor[indexColorHair];
 		}
 	}
@@ -254,11 +254,15 @@ public class ControlUI : MonoBehaviour {
 
 	public void SetCloth(bool sc){
 
-		fCloth[indexCloth].SetActive(false);
-		mHelmet[indexCloth].SetActive(false);
+		if (indexCloth < fCloth.Length) {
+			fCloth[indexCloth].SetActive(false);
+			fHelmet[indexCloth].SetActive(false);
+		}
 
-		mCloth[indexCloth].SetActive(false);
-		fHelmet[indexCloth].SetActive(false);
+		if (indexCloth < mCloth.Length) {
+			mCloth[indexCloth].SetActive(false);
+			mHelmet[indexCloth].SetActive(false);
+		}
 	
 		if(sc){
 			if(indexCloth < allCloth - 1){
@@ -280,7 +284,7 @@ public class ControlUI : MonoBehaviour {
 			mHelmet[indexCloth].SetActive(true);
 		}
 
-		if (indexCloth < mCloth.Length) {
+		if (indexCloth < fCloth.Length) {
 			fCloth[indexCloth].SetActive(true);
 			fHelmet[indexCloth].SetActive(true);
 		}
@@ -500,7 +504,7 @@ public class ControlUI : MonoBehaviour {
 			yield return new WaitForSeconds(1f);			
 		}
 		else if(actualMenu == 6){
-			StartCoroutine(ShowMap(false));
+			yield return StartCoroutine(ShowMap(false));
 		}
 		else{
 			Menu.Play("UI Exit", 0);

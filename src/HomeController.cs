@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using GameCollections;
 
@@ -91,9 +92,9 @@ public class HomeProperty
 		for (int vi = 0; vi < 4; vi++) {
 			// Each entry is "price,percent,pscale", e.g. "100,10,1.5" gives 100, 10 and 1.5.
 			string[] vrSplit = costs[vi].Split(',');
-			levelInfo[vi].price = float.Parse(vrSplit[0]);
-			levelInfo[vi].percent = float.Parse(vrSplit[1]);
-			levelInfo[vi].pscale = float.Parse(vrSplit[2]);
+			levelInfo[vi].price = float.Parse(vrSplit[0], CultureInfo.InvariantCulture);
+			levelInfo[vi].percent = float.Parse(vrSplit[1], CultureInfo.InvariantCulture);
+			levelInfo[vi].pscale = float.Parse(vrSplit[2], CultureInfo.InvariantCulture);
 		}
 	}
 	public float getLevelPercent() {

@@ -87,6 +87,7 @@ public class Notifications : MonoBehaviour {
 
 	public void printNotify(){
 
+		lisbt = new Button[Mslist.Count];
 		for(int a = 0; a < Mslist.Count; a ++ ){
 			Transform _F_O = Instantiate<Transform>(field.transform);
 			_F_O.parent = field.transform.parent;
@@ -114,6 +115,10 @@ public class Notifications : MonoBehaviour {
 	}
 	public void closeNotify(){
 		Notify.SetActive (false);
+		foreach (Button b in lisbt) {
+			if (b)
+				Destroy (b.gameObject);
+		}
 		Mslist.Clear ();
 		StartCoroutine (GetNoRead ());
 	}

@@ -3,7 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The hammer's head: the car it smashes is held and flattened for 3 s. The player (C_C) is hit only when not
-/// already damaged; with hasArmor the hit costs one ArmorUses instead, with only hasEArmor it does nothing.
+/// already damaged; with hasArmor the hit costs one ArmorUses instead, with only hasEArmor it does nothing. An
+/// opponent already held (not controllable) is left alone.
 /// </summary>
 public class Smash : MonoBehaviour {
 	public Car_Controller C_C;
@@ -15,7 +16,7 @@ public class Smash : MonoBehaviour {
 			else if (CarControllerPlayer.CCP.hasArmor)
 				CarControllerPlayer.CCP.ArmorUses--;
 		}
-		if (Col.tag == "OppCol")
+		if (Col.tag == "OppCol" && Col.GetComponent<colliderController> ().CC.controllable)
 			StartCoroutine (Flatten (Col.GetComponent<colliderController> ().CC, null));
 	}
 

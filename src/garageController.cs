@@ -844,6 +844,7 @@ public class garageController : MonoBehaviour {
 		up = selectedUpgrade [indexU];
 
 		ClearAllUpdates ();
+		ClearUpdates (indexU);
 
         Transform go = null;
         ConfigCar car = (inViewCar.GetComponent<ConfigCar>());
@@ -953,7 +954,7 @@ public class garageController : MonoBehaviour {
 		else if (up == 10) 
 		{
 			//spikeWheels
-			actualUpObj [up].obj.Add (go);
+			actualUpObj [indexU].obj.Add (go);
 			for (int i = 0; i < car.spikeWheels.Length; i++) 
 			{
 				go.GetComponent<spikeWheels> ().wheels[i].parent = car.spikeWheels[i].parent;

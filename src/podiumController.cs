@@ -65,7 +65,7 @@ public class podiumController : MonoBehaviour {
 			AvatarControl.AC.ClearMats();
 			if (PlayerPrefs.GetString ("Genre") == "Male") 
 			{
-				go = Instantiate (mAvatar, place.position, place.localRotation) as Transform;
+				go = Instantiate (mAvatar, place.position, place.rotation) as Transform;
 				go.parent = place.parent;
 				go.localScale = place.localScale;
 				if(sel == 0)
@@ -80,7 +80,7 @@ public class podiumController : MonoBehaviour {
 			} 
 			else 
 			{
-				go = Instantiate(fAvatar, place.position, place.localRotation) as Transform;
+				go = Instantiate(fAvatar, place.position, place.rotation) as Transform;
 				go.parent = place.parent;
 				go.localScale = place.localScale;
 				if(sel == 0)

@@ -37,6 +37,7 @@ public class selectPlayer : MonoBehaviour {
 		if(ind == 0) {
 			if(index != 0) {
 				characters[index].SetActive(false);
+				selected[index].SetActive(false);
 			}
 			btnNext.SetActive(false);
 		}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -201,7 +202,10 @@ public class CityTests : SceneTest, System.IDisposable
         home.maintainCosts = new[] { "0,10,1", "50,40,1", "120,70.5,1", "300,100,1" };
         home.protectLevel = -2;
         home.maintainPercent = 75;
-        Host.Step();                                                                      // the scene starts its homes
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");                           // a comma decimal separator
+        try { Host.Step(); }                                                              // the scene starts its homes
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.Equal((0, 0), (home.protect.level, home.protect.percent));
         Assert.Equal(0, home.protectLevel);                                               // written back, kept to 0..3
         Assert.Equal((2, 70, 70), (home.maintain.level, home.maintain.percent, home.maintainPercent));

@@ -113,6 +113,7 @@ public class FrontEndTests : SceneTest
 	public void CustomChoicesCycleWithWrapAroundAndAreSaved()
 	{
 		var ui = Menu();
+		ui.fCloth = ui.fCloth[..2]; ui.fHelmet = ui.fHelmet[..2]; ui.fHairColor = ui.fHairColor[..1]; // fewer female choices
 		ui.SetGenre(true);
 		Assert.True(ui.fAvatar.activeSelf && !ui.mAvatar.activeSelf && ui.textF.text == "Femenino");
 		ui.SetGenre(false);
@@ -127,6 +128,8 @@ public class FrontEndTests : SceneTest
 		Assert.True(ui.mCloth[1].activeSelf && ui.mHelmet[1].activeSelf);
 		ui.SaveCustom();
 		Assert.Equal("Male|7|1|7|1|Ready", Prefs("Genre", "Hair", "ColorHair", "Skin", "Cloth", "Custom"));
+		ui.SetCloth(true); ui.SetCloth(true); // past the female clothes
+		Assert.True(ui.mCloth[3].activeSelf && !ui.mCloth[2].activeSelf && !ui.fCloth.Any(c => c.activeSelf));
 	}
 
 	[Fact]
@@ -151,6 +154,12 @@ public class FrontEndTests : SceneTest
 		Host.Run(2.1f);
 		Assert.False(ui.Map.gameObject.activeSelf || ui.mapParticles.activeSelf || ui.fAvatar.activeSelf);
 		Assert.True(ui.Menu.gameObject.activeSelf && ui.mAvatar.activeSelf && ui.continueBtn.activeSelf && PlayerPrefs.GetString("Genre") == "Male");
+		ui.WrapperMap(true);
+		Host.Run(2.1f);
+		ui.WrapperBack(); Host.Step();
+		ui.WrapperBack(); // still leaving the map: ignored
+		Host.Run(2.1f);
+		Assert.True(ui.Menu.gameObject.activeSelf && !ui.Map.gameObject.activeSelf && ui.actualMenu == 1);
 	}
 
 	[Theory]
@@ -381,6 +390,8 @@ public class FrontEndTests : SceneTest
 		Assert.Equal("Demo_01", LoadedAfter(0.2f));
 	}
 
+	static int Count(string name) => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
+
 	static garageController Garage(int cars)
 	{
 		var g = Make<garageController>();
@@ -391,14 +402,16 @@ public class FrontEndTests : SceneTest
 			Make<CarControllerPlayer>("body", car.transform);
 			car.GetComponent<ConfigCar>().wings = Make("wings", car.transform).transform;
 			car.GetComponent<ConfigCar>().spoiler = Make("spoiler", car.transform).transform;
+			car.GetComponent<ConfigCar>().spikeWheels = new Transform[0];
 			return Prefab(car);
 		}).ToList();
 		g.upgrades = new List<Transform> { null, Prefab(Make("Alas")), Prefab(Make("Aleron")) };
+		g.upgrades.AddRange(new Transform[7].Append(Prefab(Make("Ruedas", null, typeof(spikeWheels))))); // 10: the spike wheels
 		g.weapons = new List<Transform> { Prefab(Make("Rayo")), Prefab(Make("Bala")) };
 		g.AC = Make<AvatarControl>();
 		g.AC.enabled = false; // its look is not under test
 		g.AC.Favatar = Make("female", g.AC.transform);
-		Wire(g, g.transform);
+		Wire(g, g.transform, 11);
 		g.equipBtn.targetGraphic = g.equipBtn.gameObject.AddComponent<Image>();
 		g.noChange.clip = Clip(1);
 		g.noCar.gameObject.SetActive(false);
@@ -432,11 +445,11 @@ public class FrontEndTests : SceneTest
 	public void GarageListsOwnedAndScannedItemsAndSavesTheChosenSet()
 	{
 		foreach (var kv in new[] { "FirtTimeGarage=Ready", "StatusCar0=PowerOff", "StatusCar1=Blocked", "StatusCar2=PowerOn",
-			"StatusUpgrade0=Scanned", "StatusUpgrade1=Scanned", "StatusWeapon1=Scanned" })
+			"StatusUpgrade0=Scanned", "StatusUpgrade1=Scanned", "StatusUpgrade9=Scanned", "StatusWeapon1=Scanned" })
 			PlayerPrefs.SetString(kv.Split('=')[0], kv.Split('=')[1]);
 		Loader();
 		var g = Garage(3);
-		Assert.Equal("carsName0 carsName2|2|1", string.Join(" ", g.selectedCarsName) + "|" + g.badgeTxtA.text + "|" + g.badgeTxtB.text);
+		Assert.Equal("carsName0 carsName2|3|1", string.Join(" ", g.selectedCarsName) + "|" + g.badgeTxtA.text + "|" + g.badgeTxtB.text);
 		g.WrapperMove("right");
 		Host.Run(1.1f);
 		Assert.True(g.textPanelIns.text == "Vehículo: carsName2" && !GameObject.Find("car0(Clone)"));
@@ -446,6 +459,8 @@ public class FrontEndTests : SceneTest
 		g.WrapperMove("right");
 		g.WrapperSetEquip();
 		Assert.Equal("upgradesName2 equipada|Desequipar", g.textPanelIns.text + "|" + g.equipTxt.text);
+		g.WrapperMove("right"); g.WrapperMove("right"); g.WrapperMove("right"); Host.Step(); // the spike wheels, the wings, the spoiler again
+		Assert.Equal((0, 1), (Count("Ruedas(Clone)"), Count("Aleron(Clone)")));
 		g.WrapperMove("left"); g.WrapperSelectOpt(0); g.WrapperMove("right"); // back to the cars, the next car
 		Host.Run(1.1f);
 		g.WrapperSelectOpt(0); Host.Step(); // the upgrades again: the equipped spoiler stays on the new car

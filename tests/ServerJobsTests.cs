@@ -150,6 +150,14 @@ public class ServerJobsTests : SceneTest
         Host.Run(0.2f);
         Assert.Equal("Welcome", n.Title.text);
         Assert.False(n.NotReadNo.activeSelf);                        // all read: the count hides
+        n.closeNotify(); Host.Run(0.2f);
+        for (int i = 4; i <= 11; i++) GameServer.Notes.Add(new[] { i.ToString(), "Note " + i, "" });
+        n.getNotify();                                               // reopened with eleven notes: each row once
+        Host.Run(0.2f);
+        rows = Rows(n.field);
+        Assert.Equal(11, rows.Length);
+        n.ShowMsjW(rows[10].GetComponent<Button>());
+        Assert.Equal("Note 11", n.Title.text);
     }
 
     [Fact]

@@ -282,6 +282,7 @@ public class WeaponsTests : SceneTest
         Assert.Equal(path.GetChild(1).position, Find("BallGoAux(CarControllerPlayer)").transform.position);
         Assert.True(ball.transform.position.z > 5);
         head.SendMessage("OnTriggerEnter", Col(ai));
+        head.SendMessage("OnCollisionEnter", new Collision(Col(ai)));                  // a second contact while it is held
         head.SendMessage("OnCollisionEnter", new Collision(Col(p)));
         Assert.All(cars, c => Assert.Equal((1f, false, true), (c.transform.localScale.y, c.controllable, Rb(c).isKinematic)));
         Assert.True(p.isInDamage);
