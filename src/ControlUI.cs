@@ -218,12 +218,16 @@ public class ControlUI : MonoBehaviour {
 			indexColorHair = allColorHair - 1;
 		}
 		
-		for (int i = 0;i < mHair.Length && indexColorHair < mHairColor.Length; i++) {
-			mHair[i].GetComponent<Renderer>().material.color = mHairColor[indexColorHair];
+		if (indexColorHair < mHairColor.Length) {
+			for (int i = 0;i < mHair.Length; i++) {
+				mHair[i].GetComponent<Renderer>().material.color = mHairColor[indexColorHair];
+			}
 		}
 		
-		for (int i = 0;i < fHair.Length && indexColorHair < fHairColor.Length; i++) {
-			fHair[i].GetComponent<Renderer>().material.color = fHairColor[indexColorHair];
+		if (indexColorHair < fHairColor.Length) {
+			for (int i = 0;i < fHair.Length; i++) {
+				fHair[i].GetComponent<Renderer>().material.color = fHairColor[indexColorHair];
+			}
 		}
 	}
 
