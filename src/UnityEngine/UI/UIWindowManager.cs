@@ -12,7 +12,7 @@ namespace UnityEngine.UI
 		    {
 				// Cleared when any window is hidden; closed Toggle windows reopen only if it stays
 				// true, so one press never both hides and reopens.
-				bool actionTaken = true;
+				bool noWindowHidden = true;
 				List<UIWindow> windows = UIWindow.GetWindows();
 				foreach (UIWindow window in windows)
 				{
@@ -28,12 +28,12 @@ namespace UnityEngine.UI
 						)
 				    	{
 					    	window.Hide();
-							actionTaken = false;
+							noWindowHidden = false;
 
 				    	}
 					}
 				}
-				if (actionTaken == true)
+				if (noWindowHidden == true)
 				{
 					foreach (UIWindow window in windows)
 					{
