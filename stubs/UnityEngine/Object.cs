@@ -117,7 +117,6 @@ namespace UnityEngine
                 foreach (var item in list) copy.Add(CloneValue(item, map));
                 return copy;
             }
-            if (type.IsValueType && !type.IsDefined(typeof(SerializableAttribute))) return v;
             if (!type.IsDefined(typeof(SerializableAttribute))) return v;
             var obj = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             if (!type.IsValueType) map[v] = obj;
