@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menus, the garage and the front end (issue 6).</summary>
+/// <summary>The menus, the garage and the front end.</summary>
 public class FrontEndTests : SceneTest
 {
 	// Fills the inspector fields left null or empty, as a scene would: hidden objects, engine components,

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The UI kit part (issue 10): the kit's scripts in src/UnityEngine/UI with the replacement in stubs/UIKit.</summary>
+/// <summary>The UI kit part: the kit's scripts in src/UnityEngine/UI with the replacement in stubs/UIKit.</summary>
 public class UIKitTests : SceneTest
 {
     /// <summary>Sets a serialized field, as the inspector would.</summary>
