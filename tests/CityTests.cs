@@ -233,7 +233,7 @@ public class CityTests : SceneTest, System.IDisposable
         gc.sceneCon.stopLightObjects = new[] { crossing };
         gc.sceneCon.stopLights = new[] { new StopLights { phaseDuration = new Vector2(1, 3) } };
         var seen = new List<string>();
-        for (float t = 0; t < 16; t += 1 / 60f)
+        for (float t = 0; t < 16; t += Host.FrameTime)
         {
             Host.Step();
             string lit = string.Concat(lamps[0].material.color.r > 0.8f ? "R" : "", lamps[1].material.color.g > 0.8f ? "Y" : "", lamps[2].material.color.g > 0.8f ? "G" : "");
