@@ -7,13 +7,13 @@ using System.Collections;
 /// </summary>
 public class GameCon
 {
-	public delegate void Foo0();
+	public delegate void SubsystemStart();
 
 	/// <summary>
 	/// Runs start; an exception is logged as an error naming the subsystem. The last argument is
 	/// always 0 at the callers and nothing says what it means, so it is not used.
 	/// </summary>
-	public static void Start(Foo0 start, string name, int unused)
+	public static void Start(SubsystemStart start, string name, int unused)
 	{
 		try {
 			start();

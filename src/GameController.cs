@@ -32,13 +32,13 @@ public class GameController : MonoBehaviour
 		// Masks are filled before the subsystem starts below.
 		LayerMasks.initialize();
 
-		GameCon.Start(new GameCon.Foo0(audioCon.start), "AudioController", 0);
-		GameCon.Start(new GameCon.Foo0(carsCon.start), "CarsController", 0);
-		GameCon.Start(new GameCon.Foo0(guiCon.start), "GuiController", 0);
-		GameCon.Start(new GameCon.Foo0(guiDial.start), "GuiDialogs", 0);
-		GameCon.Start(new GameCon.Foo0(sceneCon.start), "SceneController", 0);
-		GameCon.Start(new GameCon.Foo0(scoreCon.start), "ScoringController", 0);
-		GameCon.Start(new GameCon.Foo0(smokeCon.start), "SmokingController", 0);
+		GameCon.Start(new GameCon.SubsystemStart(audioCon.start), "AudioController", 0);
+		GameCon.Start(new GameCon.SubsystemStart(carsCon.start), "CarsController", 0);
+		GameCon.Start(new GameCon.SubsystemStart(guiCon.start), "GuiController", 0);
+		GameCon.Start(new GameCon.SubsystemStart(guiDial.start), "GuiDialogs", 0);
+		GameCon.Start(new GameCon.SubsystemStart(sceneCon.start), "SceneController", 0);
+		GameCon.Start(new GameCon.SubsystemStart(scoreCon.start), "ScoringController", 0);
+		GameCon.Start(new GameCon.SubsystemStart(smokeCon.start), "SmokingController", 0);
 
 		GuiMessager.reset();
 		started = true;
