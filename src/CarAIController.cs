@@ -47,8 +47,7 @@ public class CarAIController : MonoBehaviour
 
     void Start()
     {
-        int a = PlayerPrefs.GetInt("SelectedChar");
-        if (a == indSelected)
+        if (PlayerPrefs.GetInt("SelectedChar") == indSelected)
         {
             Driver.gameObject.SetActive(false);
             Driver = DriverA;
@@ -379,10 +378,10 @@ public class CarAIController : MonoBehaviour
 
         var go = (GameObject)Instantiate(Arms[4], pos, Armpos[4].rotation);
         go.GetComponentInChildren<Ball>().C_C = C_C;
-        var srcg = go.GetComponent<BulletRoadB>();
-        srcg.AuxGO = ballGo;
-        srcg.startb = S.currentNodeNumber;
-        srcg.S = S;
+        var road = go.GetComponent<BulletRoadB>();
+        road.AuxGO = ballGo;
+        road.startb = S.currentNodeNumber;
+        road.S = S;
         go.SetActive(true);
         StartCoroutine(WaitDestroyB(go));
     }
