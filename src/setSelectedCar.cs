@@ -69,7 +69,6 @@ public class setSelectedCar : MonoBehaviour
 		public void SetUpgrade (int indN, CarControllerPlayer CCP)
 		{
 				indexUp = indN;
-				int index = indexUp;
 			
 				Transform obj = null;
 				if (indexUp > 0) {
@@ -265,9 +264,9 @@ public class setSelectedCar : MonoBehaviour
 		{
 		
 				float cache = C_C.topspeedCache;
-				float handling = C_C.topSpeed;
+				float topSpeed = C_C.topSpeed;
 		
-				C_C.topSpeed = handling * 1.2f;
+				C_C.topSpeed = topSpeed * 1.2f;
 				C_C.topspeedCache = cache * 1.2f;
 		}
 
@@ -275,9 +274,9 @@ public class setSelectedCar : MonoBehaviour
 		{
 		
 				float cache = C_C.topspeedCache;
-				float handling = C_C.topSpeed;
+				float topSpeed = C_C.topSpeed;
 		
-				C_C.topSpeed = handling * 1.1f;
+				C_C.topSpeed = topSpeed * 1.1f;
 				C_C.topspeedCache = cache * 1.1f;
 		}
 	
@@ -292,21 +291,21 @@ public class setSelectedCar : MonoBehaviour
 				CarCam.CC.BR.enabled = true;
 		
 				var originTorque = C_C.engineTorque;
-				var originTopSpeed = C_C.topspeedCache;
-				var originTopSpeed2 = C_C.topSpeed;
+				var originSpeedCache = C_C.topspeedCache;
+				var originTopSpeed = C_C.topSpeed;
 				var originBoost = C_C.boost;
 		
-				C_C.topSpeed = originTopSpeed2 * 2;
-				C_C.topspeedCache = originTopSpeed * 2;
+				C_C.topSpeed = originTopSpeed * 2;
+				C_C.topspeedCache = originSpeedCache * 2;
 				C_C.engineTorque = originTorque * 10;
 				C_C.boost = originBoost * 10;
 				C_C.RecalculateGearRatio ();
 		
 				yield return new WaitForSeconds (3f);
 		
-				C_C.topSpeed = originTopSpeed2;
+				C_C.topSpeed = originTopSpeed;
 				C_C.engineTorque = originTorque;
-				C_C.topspeedCache = originTopSpeed;
+				C_C.topspeedCache = originSpeedCache;
 				C_C.boost = originBoost;
 				C_C.RecalculateGearRatio ();
 				CarCam.CC.BR.enabled = false;
@@ -356,20 +355,20 @@ public class setSelectedCar : MonoBehaviour
 				CarCam.CC.BR.enabled = true;
 		
 				var originTorque = C_C.engineTorque;
-				var originTopSpeed = C_C.topspeedCache;
-				var originTopSpeed2 = C_C.topSpeed;
+				var originSpeedCache = C_C.topspeedCache;
+				var originTopSpeed = C_C.topSpeed;
 				var originBoost = C_C.boost;
 		
-				C_C.topSpeed = originTopSpeed2 * 2;
-				C_C.topspeedCache = originTopSpeed * 2;
+				C_C.topSpeed = originTopSpeed * 2;
+				C_C.topspeedCache = originSpeedCache * 2;
 				C_C.engineTorque = originTorque * 10;
 				C_C.boost = originBoost * 10;
 				C_C.RecalculateGearRatio ();
 		
 				yield return new WaitForSeconds (4f);
-				C_C.topSpeed = originTopSpeed2;
+				C_C.topSpeed = originTopSpeed;
 				C_C.engineTorque = originTorque;
-				C_C.topspeedCache = originTopSpeed;
+				C_C.topspeedCache = originSpeedCache;
 				C_C.boost = originBoost;
 				C_C.RecalculateGearRatio ();
 				CarCam.CC.BR.enabled = false;
@@ -395,21 +394,21 @@ public class setSelectedCar : MonoBehaviour
 				CarCam.CC.BR.enabled = true;
 		
 				var originTorque = C_C.engineTorque;
-				var originTopSpeed = C_C.topspeedCache;
-				var originTopSpeed2 = C_C.topSpeed;
+				var originSpeedCache = C_C.topspeedCache;
+				var originTopSpeed = C_C.topSpeed;
 				var originBoost = C_C.boost;
 		
-				C_C.topSpeed = originTopSpeed2 * 2;
-				C_C.topspeedCache = originTopSpeed * 2;
+				C_C.topSpeed = originTopSpeed * 2;
+				C_C.topspeedCache = originSpeedCache * 2;
 				C_C.engineTorque = originTorque * 10;
 				C_C.boost = originBoost * 10;
 				C_C.RecalculateGearRatio ();
 		
 				yield return new WaitForSeconds (5f);
 		
-				C_C.topSpeed = originTopSpeed2;
+				C_C.topSpeed = originTopSpeed;
 				C_C.engineTorque = originTorque;
-				C_C.topspeedCache = originTopSpeed;
+				C_C.topspeedCache = originSpeedCache;
 				C_C.boost = originBoost;
 				C_C.RecalculateGearRatio ();
 				CarCam.CC.BR.enabled = false;
