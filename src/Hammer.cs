@@ -52,8 +52,8 @@ public class Hammer : MonoBehaviour
         Transform closest = null;
         foreach(var tform in toHit)
         {
-            var comp = GetComponentInParent<Car_Controller>().transform;
-            if(comp== tform) { continue;}
+            var ownCar = GetComponentInParent<Car_Controller>().transform;
+            if(ownCar== tform) { continue;}
             if (!closest)
             {
                 closest = tform;

@@ -31,10 +31,10 @@ public class IceCube : MonoBehaviour {
 	}
 
 	public void ShowIce(){
-		Transform laser = Instantiate(prefabIce, laserPos.position, laserPos.rotation) as Transform;
-		laser.parent = laserPos.parent;
-		laser.localScale = laserPos.localScale;
-		weapUpgController.WUC.actualPref = laser.gameObject;
+		Transform ice = Instantiate(prefabIce, laserPos.position, laserPos.rotation) as Transform;
+		ice.parent = laserPos.parent;
+		ice.localScale = laserPos.localScale;
+		weapUpgController.WUC.actualPref = ice.gameObject;
 	}
 	public void ShowRay(){
 		Transform laser = Instantiate(prefabLaser, laserPos.position, laserPos.rotation) as Transform;
@@ -44,10 +44,10 @@ public class IceCube : MonoBehaviour {
 	}
 
 	public Transform ShowIceT(){
-		Transform laser = Instantiate(prefabIce, laserPos.position, laserPos.rotation) as Transform;
-		laser.parent = laserPos.parent;
-		laser.localScale = laserPos.localScale;
-		return laser;
+		Transform ice = Instantiate(prefabIce, laserPos.position, laserPos.rotation) as Transform;
+		ice.parent = laserPos.parent;
+		ice.localScale = laserPos.localScale;
+		return ice;
 	}
 	
 	public Transform ShowRayT(){
@@ -146,17 +146,17 @@ public class IceCube : MonoBehaviour {
 		BoxCollider[] allC = WV.GetComponentsInChildren<BoxCollider>(true);
 
 		if(p){
-			colliderController allCC = C_C.gameObject.GetComponentInChildren<colliderController>();
+			colliderController shooter = C_C.gameObject.GetComponentInChildren<colliderController>();
 
 			foreach (Collider c in allC) {
-				Physics.IgnoreCollision(allCC.GetComponent<Collider>(),c);
+				Physics.IgnoreCollision(shooter.GetComponent<Collider>(),c);
 			}
 		}else
 		{
-			colliderController allCC = transform.parent.gameObject.GetComponentInChildren<colliderController>();
+			colliderController shooter = transform.parent.gameObject.GetComponentInChildren<colliderController>();
 			
 			foreach (Collider c in allC) {
-				Physics.IgnoreCollision(allCC.GetComponent<Collider>(),c);
+				Physics.IgnoreCollision(shooter.GetComponent<Collider>(),c);
 			}
 		}
 		yield return new WaitForSeconds(0.5f);

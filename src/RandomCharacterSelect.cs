@@ -131,12 +131,12 @@ public class RandomCharacterSelect : MonoBehaviour {
 				i--;
 		}
 		for (int i = 0; i < CarsE.Length; i++) {
-			int rebirth = 0;
+			int slot = 0;
 			CarsE[i].CC = new CarAIController[cant-1];
 			for(int j = 0; j < CarIs.Length; j++ ){
 				if(i!=j){
-					CarsE[i].CC[rebirth] = CarIs[j];
-					rebirth++;
+					CarsE[i].CC[slot] = CarIs[j];
+					slot++;
 				}
 			}
 		}
