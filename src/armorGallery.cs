@@ -31,8 +31,7 @@ public class armorGallery : MonoBehaviour {
 		armorState = new string[allArmorName.Length];
 		for(int i = 0; i<allArmorName.Length; i++)
 		{
-			string armState = PlayerPrefs.GetString(allArmorName[i]+"_State");
-			armorState[i] = armState;
+			armorState[i] = PlayerPrefs.GetString(allArmorName[i]+"_State");
 		}
 		for(int i = 0; i<allArmorName.Length; i++)
 		{

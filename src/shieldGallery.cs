@@ -31,8 +31,7 @@ public class shieldGallery : MonoBehaviour
         armorState = new string[allShieldName.Length];
         for(int i = 0; i<allShieldName.Length; i++)
         {
-            string shieldState = PlayerPrefs.GetString(allShieldName[i]+"_State");
-            armorState[i] = shieldState;
+            armorState[i] = PlayerPrefs.GetString(allShieldName[i]+"_State");
         }
         for(int i = 0; i<allShieldName.Length; i++)
         {

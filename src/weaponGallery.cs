@@ -30,8 +30,7 @@ public class weaponGallery : MonoBehaviour
         armorState = new string[allWeaponName.Length];
         for (int i = 0; i < allWeaponName.Length; i++)
         {
-            string armState = PlayerPrefs.GetString(allWeaponName[i]+"_State");
-            armorState[i] = armState;
+            armorState[i] = PlayerPrefs.GetString(allWeaponName[i]+"_State");
         }
         for(int i = 0; i<allWeaponName.Length; i++)
         {
