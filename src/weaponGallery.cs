@@ -5,7 +5,7 @@ public class weaponGallery : MonoBehaviour
     public Sprite[] allWeapon;
     public string[] allWeaponName;
     public string[] allWeaponDescription;
-    string[] armorState;
+    string[] weaponState;
     public GameObject blockObj;
     public UnityEngine.UI.Text textName;
     public UnityEngine.UI.Text textDrescription;
@@ -27,10 +27,10 @@ public class weaponGallery : MonoBehaviour
     void Start ()
     {
         used = new int[allWeaponName.Length];
-        armorState = new string[allWeaponName.Length];
+        weaponState = new string[allWeaponName.Length];
         for (int i = 0; i < allWeaponName.Length; i++)
         {
-            armorState[i] = PlayerPrefs.GetString(allWeaponName[i]+"_State");
+            weaponState[i] = PlayerPrefs.GetString(allWeaponName[i]+"_State");
         }
         for(int i = 0; i<allWeaponName.Length; i++)
         {
@@ -95,7 +95,7 @@ public class weaponGallery : MonoBehaviour
     void SetWeapon(int i)
     {
         imageWeapon.sprite = allWeapon[i];
-        if(armorState[i] == string.Empty)
+        if(weaponState[i] == string.Empty)
         {
             imageWeapon.color = blockColor;
         }
@@ -104,7 +104,7 @@ public class weaponGallery : MonoBehaviour
             imageWeapon.color = Color.white;
         }
 
-        if (armorState[i] == string.Empty || armorState[i] == "Seen")
+        if (weaponState[i] == string.Empty || weaponState[i] == "Seen")
         {
             blockObj.SetActive(false);
         }
@@ -113,7 +113,7 @@ public class weaponGallery : MonoBehaviour
             blockObj.SetActive(true);
         }
 
-        if (armorState[i] == "Seen" || armorState[i] == "Block")
+        if (weaponState[i] == "Seen" || weaponState[i] == "Block")
         {
             textName.text = allWeaponName[i];
             textDrescription.text = allWeaponDescription[i]+"\n\n"+useText+" "+used[i];
