@@ -36,7 +36,7 @@ public class selectLevel : MonoBehaviour {
 
 	public RectTransform panelMove;
 	private Vector3 mousePos;
-    private float value2;
+    private float lastMouseX;
 
 	public CanvasGroup msgBlock;
 	public Text msgTxt;
@@ -139,17 +139,17 @@ public class selectLevel : MonoBehaviour {
 	void Update () {
 		if(Input.GetMouseButtonDown(0)) {
 			mousePos = Input.mousePosition;
-            value2 = Mathf.Clamp(mousePos.x / Screen.width, 0f, 1f);
+            lastMouseX = Mathf.Clamp(mousePos.x / Screen.width, 0f, 1f);
         }
         else if(Input.GetMouseButton(0)) {
 			float pos = Mathf.Clamp(Input.mousePosition.x / Screen.width, 0f, 1f);
-            float n = (value2 - pos) * 1000;
+            float n = (lastMouseX - pos) * 1000;
 			if((n < -5 && panelMove.localPosition.x < 533) || (n > 5 && panelMove.localPosition.x > -533)) {
             	Vector3 toMove = new Vector3(panelMove.localPosition.x - n, panelMove.localPosition.y, panelMove.localPosition.z);
 				panelMove.localPosition = toMove;
 			}
             mousePos = Input.mousePosition;
-            value2 = Mathf.Clamp(mousePos.x / Screen.width, 0f, 1f);
+            lastMouseX = Mathf.Clamp(mousePos.x / Screen.width, 0f, 1f);
 		}
 		else if(Input.GetMouseButtonUp(0)) {
 		}
