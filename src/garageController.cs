@@ -217,8 +217,7 @@ public class garageController : MonoBehaviour {
 
 	IEnumerator Start () 
 	{
-        string ftg = PlayerPrefs.GetString("FirtTimeGarage");
-        if (ftg != "Ready")
+        if (PlayerPrefs.GetString("FirtTimeGarage") != "Ready")
         {
             PlayerPrefs.SetString("FirtTimeGarage", "Ready");
             PlayerPrefs.SetString("StatusCar" + 0, "PowerOn");
@@ -847,7 +846,7 @@ public class garageController : MonoBehaviour {
 		ClearUpdates (indexU);
 
         Transform go = null;
-        ConfigCar car = (inViewCar.GetComponent<ConfigCar>());
+        ConfigCar car = inViewCar.GetComponent<ConfigCar>();
         if (up > 0) 
 		{
 			go = Instantiate (upgrades [up], inViewCar.position, inViewCar.rotation) as Transform;
@@ -1003,7 +1002,7 @@ public class garageController : MonoBehaviour {
 
     void SetActualUpgrades ()
     {
-        ConfigCar inCar = (inViewCar.GetComponent<ConfigCar>());
+        ConfigCar inCar = inViewCar.GetComponent<ConfigCar>();
         for (int i = 0; i < equipedUpgrade.Count; i++)
         {
             if (!equipedUpgrade[i])
