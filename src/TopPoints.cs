@@ -48,11 +48,11 @@ public class TopPoints : MonoBehaviour {
 
 	public void getTop(){
 		// Only avatars that were visible are hidden, and closeTop restores only those.
-		if((Favatar) &&Favatar.activeSelf){
+		if(Favatar && Favatar.activeSelf){
 			FavatarOn=true;
 			Favatar.SetActive(false);
 		}
-		if((Mavatar)&& Mavatar.activeSelf){
+		if(Mavatar && Mavatar.activeSelf){
 			MavatarOn=true;
 			Mavatar.SetActive(false);
 		}
@@ -73,7 +73,7 @@ public class TopPoints : MonoBehaviour {
 			WWW hs_post = new WWW(post_url);
 			yield return hs_post; 
 			if(hs_post.error != null){
-				print(("There was an error posting the high score: " + hs_post.error));
+				print("There was an error posting the high score: " + hs_post.error);
 
                 noServer.SetActive(true);
 
@@ -116,13 +116,13 @@ public class TopPoints : MonoBehaviour {
 			Text[] t= Go.GetComponentsInChildren<Text>();
 			
 			foreach(Text r in t){
-				if((r.gameObject).name=="Pos"){
+				if(r.gameObject.name=="Pos"){
 					r.text=(i+1).ToString();
 				}
-				if((r.gameObject).name=="Name"){
+				if(r.gameObject.name=="Name"){
 					r.text=names[i];
 				}
-				if((r.gameObject).name=="Points"){
+				if(r.gameObject.name=="Points"){
 					r.text=points[i].ToString();
 				}
 				
