@@ -89,23 +89,23 @@ public class Notifications : MonoBehaviour {
 
 		lisbt = new Button[Mslist.Count];
 		for(int a = 0; a < Mslist.Count; a ++ ){
-			Transform _F_O = Instantiate<Transform>(field.transform);
-			_F_O.parent = field.transform.parent;
-			_F_O.localScale = new Vector3(1,1,1);
-			_F_O.position = new Vector3(field.transform.position.x,field.transform.position.y - 1*a,field.transform.position.z);
-			_F_O.gameObject.SetActive(true);
+			Transform row = Instantiate<Transform>(field.transform);
+			row.parent = field.transform.parent;
+			row.localScale = new Vector3(1,1,1);
+			row.position = new Vector3(field.transform.position.x,field.transform.position.y - 1*a,field.transform.position.z);
+			row.gameObject.SetActive(true);
 
-			lisbt[a] = _F_O.GetComponent<Button> ();
+			lisbt[a] = row.GetComponent<Button> ();
 			
-			Text[] txt = _F_O.GetComponentsInChildren<Text>();
-			Image[] im = _F_O.GetComponentsInChildren<Image>();
+			Text[] txt = row.GetComponentsInChildren<Text>();
+			Image[] im = row.GetComponentsInChildren<Image>();
 			foreach (Text t in txt) {
 				if(t.gameObject.name == "Title"){
 					t.text = Mslist[a].title;
 				}
 			}
 			if(PlayerPrefs.HasKey("ReadNotification" + Mslist[a].id)){
-				_F_O.GetComponent<Image>().color = Color.white;
+				row.GetComponent<Image>().color = Color.white;
 			}
 			print(Mslist[a]);
 
